@@ -1,0 +1,46 @@
+using UnityEngine;
+
+public class RoomPerksController : MonoBehaviour
+{
+	public GameObject PerksContainer;
+	public GameObject AllPerksPurchaseContainer;
+
+    private void Awake()
+    {
+        LevelUpObjectManager.Instance.onDataUpdate += OnDataChanged;
+    }
+
+    private void OnEnable()
+    {
+        MusicManager.Instance.PlayMainTheme(true, false);
+
+        Refresh();
+    }
+
+    private void OnDataChanged()
+    {
+        // Hidden screens skip the refresh, since OnEnable refreshes once shown again.
+        if (gameObject.activeInHierarchy)
+        {
+            Refresh();
+        }
+    }
+
+    private void Refresh()
+    {
+        UpgradesManager manager = UpgradesManager.Instance;
+
+        // Exactly one container shows: perks until every upgrade is bought, then the notice.
+        bool purchased = manager.HasPurchasedAllUpgrades;
+
+        if(PerksContainer != null)
+        {
+            PerksContainer.SetActive(!purchased);
+        }
+
+        if(AllPerksPurchaseContainer != null)
+        {
+            AllPerksPurchaseContainer.SetActive(purchased);
+        }
+    }
+}
