@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimpleJSON;
 
 [RequireComponent (typeof(PopupManager))]
 public class DoomsdayScreenPreloader : MonoBehaviour {

@@ -2,8 +2,6 @@ using UnityEngine;
 using MelriLor.Core;
 
 using MelriLor.PCubed;
-using MelriLor.Core.AssetBundles;
-using MelriLor.PCubed.Types;
 using MelriLor.PCubed.Services;
 
 /// <summary>

@@ -1,0 +1,7 @@
+public static class CharacterEvolutionMappings
+{
+	public enum EvoState
+	{
+		Normal,
+	}
+}

@@ -1,0 +1,36 @@
+using System.Reflection;
+
+namespace MelriLor.Core
+{
+	public static class Parameters
+	{
+		public const string UnknownParamString = "Unknown";
+
+		/// <summary>
+		/// Starts as the entry assembly's informational version, else its assembly version.
+		/// </summary>
+		public static string AppVersion { get; set; } = ReadAppVersion();
+
+		private static string ReadAppVersion()
+		{
+			Assembly entry = Assembly.GetEntryAssembly();
+			if (entry == null)
+			{
+				return UnknownParamString;
+			}
+
+			AssemblyInformationalVersionAttribute info = entry.GetCustomAttribute<AssemblyInformationalVersionAttribute>();
+			if (info != null && !string.IsNullOrEmpty(info.InformationalVersion))
+			{
+				return info.InformationalVersion;
+			}
+
+			System.Version version = entry.GetName().Version;
+			if (version != null)
+			{
+				return version.ToString();
+			}
+			return UnknownParamString;
+		}
+	}
+}

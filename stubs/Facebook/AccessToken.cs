@@ -1,0 +1,21 @@
+// Stand-in for the Facebook SDK's AccessToken (the SDK is not on this machine).
+namespace Facebook.Unity
+{
+	public class AccessToken
+	{
+		public AccessToken(string tokenString, string userId)
+		{
+			TokenString = tokenString;
+			UserId = userId;
+		}
+
+		/// <summary>
+		/// The token of the last successful login; null until one.
+		/// </summary>
+		public static AccessToken CurrentAccessToken { get; internal set; }
+
+		public string TokenString { get; }
+
+		public string UserId { get; }
+	}
+}

@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine's DrivenTransformProperties (Unity is not on this machine).
+namespace UnityEngine
+{
+	[System.Flags]
+	public enum DrivenTransformProperties
+	{
+		None = 0,
+		Scale = 0x7000
+	}
+}

@@ -1,0 +1,16 @@
+// Stand-in for the Unity engine's Keyframe (Unity is not on this machine).
+namespace UnityEngine
+{
+	public struct Keyframe
+	{
+		public Keyframe(float time, float value)
+		{
+			this.time = time;
+			this.value = value;
+		}
+
+		public float time { get; set; }
+
+		public float value { get; set; }
+	}
+}
