@@ -63,12 +63,14 @@ public static class Scene
 		CanvasScaler scaler = canvas.GetComponent<CanvasScaler>();
 		scaler.referenceResolution = new Vector2(1080f, 1920f);
 		scaler.matchWidthOrHeight = 0.5f;
+		// A screen-space camera canvas: the particle texts are kept on screen through its camera.
+		canvas.GetComponent<Canvas>().worldCamera = Add<Camera>("Camera", root.transform);
 
 		BuildRooms(canvas, levels, casinos);
 		ClickerUIController ui = BuildHud(canvas, game);
 		BuildPopups(canvas, investors, upgrades);
 		BuildSocialShare(canvas);
-		shop.listController = List("ShopList", managers, Cell("ShopCell", typeof(DCListObjectController)));
+		shop.listController = List("ShopList", managers, 2, Cell("ShopCell", typeof(DCListObjectController)));
 
 		fairies.PresentTemplates = new GameObject[] { Present<FairiePresent>("Present"), Present<FairiePresent>("PresentAlt") };
 		fairies.IviTemplate = Present<IVIPresent>("Drone");
@@ -156,9 +158,10 @@ public static class Scene
 		button.onClick.AddListener(action);
 	}
 
-	private static DCListController List(string name, Transform parent, GameObject cellTemplate, params Type[] contentComponents)
+	private static DCListController List(string name, Transform parent, int cells, GameObject cellTemplate, params Type[] contentComponents)
 	{
 		DCListController list = UiAdd<DCListController>(name, parent);
+		list.CellCount = cells;
 		list.CellTemplate = cellTemplate;
 		list.Content = Ui("Content", list.transform, contentComponents).transform;
 		return list;
@@ -195,7 +198,7 @@ public static class Scene
 			new Character.CharacterDefinition { Name = name, Node = "Head", Sprite = MakeSprite(name + "_head") },
 			new Character.CharacterDefinition { Name = name + "_body", Node = "Body", Sprite = MakeSprite(name + "_body") },
 		};
-		character.Animation = Clip(name + "_idle", 1f);
+		character.Animation = Clip(name + "_idle", 0f);
 		return character;
 	}
 
@@ -254,14 +257,19 @@ public static class Scene
 		ShopButtonBanner banner = ui.Buttons[3].gameObject.AddComponent<ShopButtonBanner>();
 		banner.toggle = (DCToggle)ui.Buttons[3].Button;
 		banner.OfferBanner = Hidden("OfferBanner", ui.Buttons[3].transform);
-		Animated(banner.OfferBanner, Clip("offer_pulse", 1f));
+		Animated(banner.OfferBanner, Clip("offer_pulse", 0f));
+		foreach (PopupLauncher launcher in ui.Buttons)
+		{
+			launcher.Button.onValueChanged.AddListener(isOn => banner.OnButtonsPressed());
+		}
 
 		UiAdd<GoldDisplay>("Gold", ui.transform).GoldText = UiAdd<Text>("GoldText", ui.transform);
 		GameObject goldEffect = Ui("GoldEffect", ui.transform, typeof(GoldEffect));
 		Animated(goldEffect, Clip("gold_spent", 1f));
 		goldEffect.GetComponent<GoldEffect>().ParticleObjects = new GameObject[] { Ui("GoldSparks", goldEffect.transform) };
 
-		UiAdd<HomeButton>("HomeButton", ui.transform);
+		HomeButton home = UiAdd<HomeButton>("HomeButton", ui.transform);
+		OnClick(home.gameObject.AddComponent<Button>(), home.OnHomePressed);
 		UiAdd<HumanCountAttaboy>("HumanCount", ui.transform);
 		UiAdd<SwipeGesture>("Swipe", ui.transform);
 		UiAdd<InverseScaleTransform>("InverseScale", ui.transform).Canvas = (RectTransform)canvas;
@@ -293,7 +301,7 @@ public static class Scene
 	{
 		GameObject go = Ui(name, parent, typeof(DCToggle));
 		DCToggle toggle = go.GetComponent<DCToggle>();
-		toggle.m_readyAnimation = Animated(Ui("Ready", go.transform), Clip("ready_pulse", 1f));
+		toggle.m_readyAnimation = Animated(Ui("Ready", go.transform), Clip("ready_pulse", 0f));
 		toggle.m_readyMark = Hidden("ReadyMark", go.transform);
 		toggle.m_DisabledOff = Hidden("DisabledOff", go.transform);
 		if (ready.HasValue)
@@ -356,6 +364,7 @@ public static class Scene
 		for (int i = 0; i < tanks.NamePlates.Length; ++i)
 		{
 			tanks.Addbuttons[i] = Ui("Add" + i, tanksObject.transform, typeof(Button));
+			OnClick(tanks.Addbuttons[i].GetComponent<Button>(), tanks.OnInviteClicked);
 			tanks.NamePlates[i] = Ui("NamePlate" + i, tanksObject.transform);
 			UiAdd<Text>("Name", tanks.NamePlates[i].transform);
 			UiAdd<Image>("Icon", tanks.NamePlates[i].transform);
@@ -366,7 +375,7 @@ public static class Scene
 		RoomPerksController perksController = perks.GetComponent<RoomPerksController>();
 		perksController.PerksContainer = Ui("PerksContainer", perks.transform);
 		perksController.AllPerksPurchaseContainer = Ui("AllPurchased", perks.transform);
-		upgrades.listController = List("UpgradeList", perksController.PerksContainer.transform, Cell("UpgradeCell", typeof(DCListObjectController)));
+		upgrades.listController = List("UpgradeList", perksController.PerksContainer.transform, 3, Cell("UpgradeCell", typeof(DCListObjectController)));
 
 		MakePopup("Shop", popups);
 
@@ -437,7 +446,7 @@ public static class Scene
 		OnClick(UiAdd<Button>("Share", panelObject.transform), panel.Share);
 		doomsday.SharePanel = panel;
 
-		DCListController list = List("InvestorList", screen, Cell("InvestorCell", typeof(DCInvestorObjectController)), typeof(InvestorImageDatabase));
+		DCListController list = List("InvestorList", screen, 3, Cell("InvestorCell", typeof(DCInvestorObjectController)), typeof(InvestorImageDatabase));
 		DCInvestorObjectController cell = list.CellTemplate.GetComponent<DCInvestorObjectController>();
 		cell.Locked = Ui("Locked", cell.transform);
 		cell.Unlocked = Ui("Unlocked", cell.transform);

@@ -127,7 +127,7 @@ public class Credits : MonoBehaviour {
                 break;
             case CreditsEntry.EntryType.Copyright: 
                 {
-                    GameObject cred = GameObject.Instantiate(EntryPrefab);
+                    GameObject cred = GameObject.Instantiate(CopyrightPrefab);
                     Text text = cred.GetComponentInChildren<Text>();
                     string buffer = entry.Text;
                     if (Localize) {

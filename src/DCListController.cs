@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A list of cells made from CellTemplate under Content, each showing one item of ListItems.
-/// CurrentIndex is where the next item to place is looked for.
+/// CellCount cells made from CellTemplate under Content, each showing one item of ListItems; a
+/// bought cell takes the next item not yet placed. CurrentIndex is where that item is looked for.
 /// </summary>
 public class DCListController : MonoBehaviour
 {
@@ -12,6 +12,7 @@ public class DCListController : MonoBehaviour
 	/// </summary>
 	public GameObject CellTemplate;
 	public Transform Content;
+	public int CellCount = 15;
 
 	private readonly List<DCListObjectController> m_cells = new List<DCListObjectController>();
 	private Vector3 m_contentStartPosition;
@@ -29,14 +30,14 @@ public class DCListController : MonoBehaviour
 	public int CurrentIndex { get; set; }
 
 	/// <summary>
-	/// Makes one cell per item, each showing the item in order.
+	/// Makes the cells and places the items in them in order; cells beyond the items hide.
 	/// </summary>
 	public void SetupListCells(List<DCListItem> items)
 	{
 		ListItems = items;
 		m_contentStartPosition = Content.localPosition;
 
-		for (int i = 0; i < items.Count; i++)
+		for (int i = 0; i < CellCount; i++)
 		{
 			GameObject cellObject = Instantiate(CellTemplate);
 			cellObject.transform.SetParent(Content, false);
@@ -44,14 +45,29 @@ public class DCListController : MonoBehaviour
 			cell.ListController = this;
 			m_cells.Add(cell);
 			Items.Add(cell);
-			cell.SetData(items[i]);
 		}
-		CurrentIndex = items.Count;
+		PlaceItems();
 	}
 
 	/// <summary>
-	/// Marks every item unbought and places them in the cells again from the first; cells beyond
-	/// the items hide. scrollToTop puts Content back where it stood when the list was made.
+	/// The same from the rows of the game data, each item's Index its row.
+	/// </summary>
+	public void SetupListCells(List<object> rows)
+	{
+		List<DCListItem> items = new List<DCListItem>();
+		for (int i = 0; i < rows.Count; i++)
+		{
+			DCListItem item = new DCListItem();
+			item.SetData(rows[i] as Dictionary<string, object>);
+			item.Index = i;
+			items.Add(item);
+		}
+		SetupListCells(items);
+	}
+
+	/// <summary>
+	/// Marks every item unbought and places them in the cells again from the first. scrollToTop
+	/// puts Content back where it stood when the list was made.
 	/// </summary>
 	public void ResetListCells(bool scrollToTop)
 	{
@@ -60,6 +76,16 @@ public class DCListController : MonoBehaviour
 			ListItems[i].ResetData();
 		}
 
+		PlaceItems();
+
+		if (scrollToTop)
+		{
+			Content.localPosition = m_contentStartPosition;
+		}
+	}
+
+	private void PlaceItems()
+	{
 		CurrentIndex = 0;
 		for (int i = 0; i < m_cells.Count; i++)
 		{
@@ -72,11 +98,6 @@ public class DCListController : MonoBehaviour
 			{
 				m_cells[i].Hide();
 			}
-		}
-
-		if (scrollToTop)
-		{
-			Content.localPosition = m_contentStartPosition;
 		}
 	}
 

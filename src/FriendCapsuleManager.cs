@@ -204,9 +204,9 @@ public class FriendCapsuleManager : MonoBehaviour
 		RechargeTime recharge = m_rechargeTimes[index];
 		if (recharge != null)
 		{
-			// Strips hours, minutes and seconds. With current 14:30, a 09:00 recharge has already
-			// passed, so tomorrow 09:00 is returned; an 18:15 recharge gives today 18:15.
-			DateTime midnight = current.Subtract(new TimeSpan(current.Hour, current.Minute, current.Second));
+			// With current 14:30, a 09:00 recharge has already passed, so tomorrow 09:00 is returned;
+			// an 18:15 recharge gives today 18:15.
+			DateTime midnight = current.Date;
 			DateTime next = midnight.Add(new TimeSpan(0, recharge.Hours, recharge.Minutes, 0));
 			DateTime tomorrow = midnight.Add(new TimeSpan(1, recharge.Hours, recharge.Minutes, 0));
 			// A recharge time equal to the current time rolls over to tomorrow.

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class GoldDisplay : MonoBehaviour {
 	public Text GoldText;
 
-	public void Start() {
+	public void Awake() {
 		ClickerGameController.GoldChangedEvent += OnGoldChanged;
 	}
 

@@ -57,16 +57,17 @@ public class PopupLauncher : MonoBehaviour
 
 	private void Close()
 	{
-		Popup popup = PopupManager.Instance.Get(PopupName);
-		if (popup.IsOpen)
-		{
-			popup.ClosePopup();
-		}
-
+		// The state is Main before the popup closes, so the popup's OnDisable sees where it goes.
 		ClickerGameController controller = ClickerGameController.Instance;
 		if (controller.State == PopupState)
 		{
 			controller.State = ClickerGameController.GameState.Main;
+		}
+
+		Popup popup = PopupManager.Instance.Get(PopupName);
+		if (popup.IsOpen)
+		{
+			popup.ClosePopup();
 		}
 	}
 

@@ -26,15 +26,7 @@ public class ShopManager : MonoBehaviour
 	{
 		if (listController != null && data != null)
 		{
-			List<DCListItem> items = new List<DCListItem>();
-			for (int i = 0; i < data.Count; i++)
-			{
-				DCListItem item = new DCListItem();
-				item.SetData(data[i] as Dictionary<string, object>);
-				item.Index = i;
-				items.Add(item);
-			}
-			listController.SetupListCells(items);
+			listController.SetupListCells(data);
 		}
 	}
 }

@@ -20,12 +20,13 @@ public class TanksController : MonoBehaviour {
         social = OddballManager.Instance.GetComponent<OddballSocialManager>();
         social.OnFBLoggedIn += OnFacebookLoggedIn;
         social.OnFriendDataLoaded += OnFriendsDataLoaded;
+        // With zero friends, only the first add button is shown. Done here, not in Start, because
+        // Start runs when the tanks are first opened, after friends may have loaded.
+        SetupAddButtons(0);
     }
 
 	// Use this for initialization
 	void Start () {
-        // With zero friends, only the first add button is shown.
-        SetupAddButtons(0);
 	}
 	
 	// Update is called once per frame
@@ -61,7 +62,7 @@ public class TanksController : MonoBehaviour {
             }
             else
             {
-                NamePlates[index].GetComponentInChildren<Text>().text = friend.Value.username;
+                NamePlates[index].GetComponentInChildren<Text>(true).text = friend.Value.username;
                 // Copies the index so each download callback writes to its own plate rather than
                 // to the loop's final value.
                 int plateIndex = index;
@@ -70,7 +71,7 @@ public class TanksController : MonoBehaviour {
                     // A pivot of Vector2.zero places the sprite's origin at its bottom-left
                     // corner.
                     Sprite sprite = Sprite.Create(tex as Texture2D, new Rect(0, 0, tex.width, tex.height), Vector2.zero);
-                    NamePlates[plateIndex].GetComponentInChildren<Image>().sprite = sprite;
+                    NamePlates[plateIndex].GetComponentInChildren<Image>(true).sprite = sprite;
                 });
             }
             index++;

@@ -8,7 +8,9 @@ public class StartTests : SceneTest
 	public void TheSceneRunsAndItsTotalsSurviveASaveAndLoad()
 	{
 		Run(3f);
-		Assert.Equal(new[] { "Investor01", "Investor02", "Investor03", "Investor04" }, InvestorManager.Instance.listController.Items.Select(item => item.ObjectId));
+		DCListController investors = InvestorManager.Instance.listController;
+		Assert.Equal(new[] { "Investor01", "Investor02", "Investor03", "Investor04" }, investors.ListItems.Select(item => item.ObjectId));
+		Assert.Equal(new[] { "Investor01", "Investor02", "Investor03" }, investors.Items.Select(item => item.ObjectId));
 
 		Game.AddCash(1500, false);
 		Game.AddGold(7);

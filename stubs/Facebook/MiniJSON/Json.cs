@@ -142,7 +142,7 @@ namespace Facebook.MiniJSON
 			}
 			else
 			{
-				writer.WriteStringValue(Convert.ToString(value, CultureInfo.InvariantCulture));
+				writer.WriteStringValue(value.ToString());
 			}
 		}
 	}
