@@ -392,6 +392,7 @@ public static class Scene
 		MessagePopup messageController = message.GetComponent<MessagePopup>();
 		messageController.Title = UiAdd<Text>("Title", message.transform);
 		messageController.Message = UiAdd<Text>("Message", message.transform);
+		OnClick(UiAdd<Button>("Ok", message.transform), messageController.OnOkClicked);
 
 		// IviPopup wakes with the scene (its Instance is set in Awake); its popup starts hidden.
 		IviPopup drone = UiAdd<IviPopup>("DronePopup", popups);

@@ -14,12 +14,6 @@ namespace UnityEngine.UI
 			set { m_text = value ?? string.Empty; }
 		}
 
-		public int fontSize
-		{
-			get { return m_fontSize; }
-			set { m_fontSize = value; }
-		}
-
 		/// <summary>
 		/// No font here: each character counts half the font size.
 		/// </summary>
