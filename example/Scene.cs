@@ -68,9 +68,8 @@ public static class Scene
 
 		BuildRooms(canvas, levels, casinos);
 		ClickerUIController ui = BuildHud(canvas, game);
-		BuildPopups(canvas, investors, upgrades);
+		BuildPopups(canvas, investors, upgrades, shop);
 		BuildSocialShare(canvas);
-		shop.listController = List("ShopList", managers, 2, Cell("ShopCell", typeof(DCListObjectController)));
 
 		fairies.PresentTemplates = new GameObject[] { Present<FairiePresent>("Present"), Present<FairiePresent>("PresentAlt") };
 		fairies.IviTemplate = Present<IVIPresent>("Drone");
@@ -230,6 +229,7 @@ public static class Scene
 				LevelupObjectController controller = room.GetComponent<LevelupObjectController>();
 				controller.ItemTopic = topics[(c * RoomsPerCasino + r) % topics.Length];
 				controller.BaseIncomePerSecond = 10 * (c * RoomsPerCasino + r + 1);
+				controller.IncomeText = UiAdd<Text>("Income", room.transform);
 				room.GetComponent<Room>().Sector = sector;
 				Ui("Oddball", room.transform, typeof(RoomOddball));
 				levels.Controllers.Add(controller);
@@ -315,7 +315,7 @@ public static class Scene
 		return launcher;
 	}
 
-	private static void BuildPopups(Transform canvas, InvestorManager investors, UpgradesManager upgrades)
+	private static void BuildPopups(Transform canvas, InvestorManager investors, UpgradesManager upgrades, ShopManager shop)
 	{
 		Transform popups = Ui("Popups", canvas, typeof(DoomsdayScreenPreloader)).transform;
 
@@ -324,7 +324,9 @@ public static class Scene
 		boost.Popup = adBoost;
 		boost.WatchAdText = UiAdd<Text>("WatchAdText", adBoost.transform);
 		boost.NoVideoText = UiAdd<Text>("NoVideoText", adBoost.transform);
-		boost.WatchAdButton = UiAdd<DCButton>("WatchAdButton", adBoost.transform);
+		DCButton watch = UiAdd<DCButton>("WatchAdButton", adBoost.transform);
+		watch.m_callToAction = Hidden("CallToAction", watch.transform);
+		boost.WatchAdButton = watch;
 		boost.SpinButton = UiAdd<Button>("SpinButton", adBoost.transform);
 		boost.LoadingBar = Ui("LoadingBar", adBoost.transform);
 		boost.PressureGauge = adBoost.GetComponent<PressureGauge>();
@@ -377,14 +379,13 @@ public static class Scene
 		perksController.AllPerksPurchaseContainer = Ui("AllPurchased", perks.transform);
 		upgrades.listController = List("UpgradeList", perksController.PerksContainer.transform, 3, Cell("UpgradeCell", typeof(DCListObjectController)));
 
-		MakePopup("Shop", popups);
+		shop.listController = List("ShopList", MakePopup("Shop", popups).transform, 2, Cell("ShopCell", typeof(DCListObjectController)));
 
 		Popup dialog = MakePopup("Dialog", popups, typeof(PopupDialog));
 		PopupDialog dialogController = dialog.GetComponent<PopupDialog>();
 		dialogController.Title = UiAdd<Text>("Title", dialog.transform);
 		dialogController.Description = UiAdd<Text>("Description", dialog.transform);
 		dialogController.Sections = UiAdd<Text>("Sections", dialog.transform);
-		dialogController.ImportantMark = Ui("Important", dialog.transform);
 		OnClick(UiAdd<Button>("Yes", dialog.transform), dialogController.OnYesClicked);
 		OnClick(UiAdd<Button>("No", dialog.transform), dialogController.OnNoClicked);
 

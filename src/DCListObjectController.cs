@@ -132,7 +132,6 @@ public class DCListObjectController : MonoBehaviour, IListItem
 		DCListItem item = new DCListItem();
 		item.SetData(data);
 		Data = item;
-		m_upgradeIndex = item.Index;
 		LoadImage(data);
 		Refresh();
 		gameObject.SetActive(true);

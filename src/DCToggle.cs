@@ -18,10 +18,6 @@ public class DCToggle : Toggle
 	/// Optional; shown while the toggle is ready.
 	/// </summary>
 	public GameObject m_readyMark;
-	/// <summary>
-	/// Optional; shown while the call to action is on.
-	/// </summary>
-	public GameObject m_callToAction;
 
 	private bool m_readyEnabled;
 	private bool m_callToActionEnabled;
@@ -58,10 +54,6 @@ public class DCToggle : Toggle
 		set
 		{
 			m_callToActionEnabled = value;
-			if (m_callToAction != null)
-			{
-				m_callToAction.SetActive(value);
-			}
 		}
 	}
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using MelriLor.Core;
 
 /// <summary>
 /// Holds every room's LevelupObjectController and answers questions about the purchased ones.
@@ -67,11 +68,7 @@ public class LevelUpObjectManager : MonoBehaviour
 			}
 		}
 
-		if (purchased.Count == 0)
-		{
-			return null;
-		}
-		return purchased[Random.Range(0, purchased.Count)];
+		return purchased.GetRandom();
 	}
 
 	/// <summary>

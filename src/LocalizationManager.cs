@@ -30,8 +30,6 @@ public class LocalizationManager : MonoBehaviour
 		}
 	}
 
-	public bool IsLoaded { get; private set; }
-
 	private void Awake()
 	{
 		if (!m_loadTried)
@@ -59,8 +57,6 @@ public class LocalizationManager : MonoBehaviour
 				m_texts[key] = reader.GetString(row, 1);
 			}
 		}
-		IsLoaded = true;
-
 		if (onLocalizationLoaded != null)
 		{
 			onLocalizationLoaded();

@@ -11,17 +11,13 @@ public class MessagePopup : MonoBehaviour
 	public Text Title;
 	public Text Message;
 
-	/// <summary>
-	/// Each key is its own fallback when the table has no text for it.
-	/// </summary>
 	public static void ShowErrorMessage(string messageKey, string titleKey)
 	{
 		Popup popup = PopupManager.Instance.Get(PopupName);
 		MessagePopup messagePopup = popup.GetComponent<MessagePopup>();
 
-		LocalizationManager localization = LocalizationManager.Instance;
-		messagePopup.Title.text = localization.GetLocalizedText(titleKey, titleKey);
-		messagePopup.Message.text = localization.GetLocalizedText(messageKey, messageKey);
+		messagePopup.Title.SetText(titleKey);
+		messagePopup.Message.SetText(messageKey);
 
 		popup.OpenPopup();
 	}

@@ -22,18 +22,11 @@ public class OddballPerksManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Percent: the sum of the active oddballs' bonuses whose room topic and environment match.
+	/// Percent: the bonus of the room's oddball while its perks are on.
 	/// </summary>
 	public double GetProfitBonus(Room room)
 	{
-		double bonus = 0;
-		foreach (Oddball oddball in m_activeOddballs)
-		{
-			if (oddball.Data.Room == room.Controller.ItemTopic && oddball.Data.Environment == room.Sector.SectorIndex)
-			{
-				bonus += oddball.Data.ProfitBonus;
-			}
-		}
-		return bonus;
+		Oddball oddball = OddballManager.Instance.GetOddballForRoom(room);
+		return oddball != null && m_activeOddballs.Contains(oddball) ? oddball.Data.ProfitBonus : 0;
 	}
 }

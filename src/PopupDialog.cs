@@ -15,10 +15,6 @@ public class PopupDialog : MonoBehaviour
 	public Text Title;
 	public Text Description;
 	public Text Sections;
-	/// <summary>
-	/// Optional; shown only for important messages.
-	/// </summary>
-	public GameObject ImportantMark;
 
 	private Action m_onYes;
 	private ClickerSound m_confirmSound;
@@ -41,10 +37,6 @@ public class PopupDialog : MonoBehaviour
 		Description.text = description;
 		Sections.text = sections;
 		Sections.gameObject.SetActive(!string.IsNullOrEmpty(sections));
-		if (ImportantMark != null)
-		{
-			ImportantMark.SetActive(isImportantMessage);
-		}
 
 		m_onYes = onYes;
 		m_confirmSound = confirmSound;

@@ -25,10 +25,6 @@ public class TanksController : MonoBehaviour {
         SetupAddButtons(0);
     }
 
-	// Use this for initialization
-	void Start () {
-	}
-	
 	// Update is called once per frame
 	void Update () {
         

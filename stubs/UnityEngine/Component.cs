@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine's Component (Unity is not on this machine).
-using System;
-
 namespace UnityEngine
 {
 	public class Component : Object
@@ -20,11 +18,6 @@ namespace UnityEngine
 		public T GetComponent<T>()
 		{
 			return m_gameObject.GetComponent<T>();
-		}
-
-		public Component GetComponent(Type type)
-		{
-			return m_gameObject.GetComponent(type);
 		}
 
 		public T GetComponentInChildren<T>(bool includeInactive = false)

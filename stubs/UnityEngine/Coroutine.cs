@@ -23,7 +23,6 @@ namespace UnityEngine
 		private int m_yieldFrame;
 		private double m_resumeTime;
 		private Func<bool> m_until;
-		private Coroutine m_waitFor;
 		private bool m_endOfFrame;
 		private bool m_done;
 
@@ -80,7 +79,6 @@ namespace UnityEngine
 		{
 			m_resumeTime = double.NegativeInfinity;
 			m_until = null;
-			m_waitFor = null;
 			m_endOfFrame = false;
 			try
 			{
@@ -135,12 +133,6 @@ namespace UnityEngine
 				m_until = until.m_predicate;
 				return;
 			}
-			Coroutine other = yielded as Coroutine;
-			if (other != null)
-			{
-				m_waitFor = other;
-				return;
-			}
 			if (yielded is WaitForEndOfFrame)
 			{
 				m_endOfFrame = true;
@@ -170,10 +162,6 @@ namespace UnityEngine
 					continue;
 				}
 				if (coroutine.m_endOfFrame || coroutine.m_yieldFrame >= frame)
-				{
-					continue;
-				}
-				if (coroutine.m_waitFor != null && !coroutine.m_waitFor.m_done)
 				{
 					continue;
 				}

@@ -11,10 +11,6 @@ namespace UnityEngine
 		internal bool m_activeSelf;
 		internal bool m_destroying;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name) : this(name, typeof(Transform), true, null)
 		{
 		}

@@ -1,7 +1,6 @@
 // Part of the stand-in for the Unity engine (Unity is not on this machine): the messages the
 // player sends a MonoBehaviour, found by name once per type.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -81,12 +80,11 @@ namespace UnityEngine
 			{
 				return;
 			}
-			object result;
 			if (s_tearingDown)
 			{
 				try
 				{
-					result = method.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, null, null);
+					method.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, null, null);
 				}
 				catch (Exception e)
 				{
@@ -96,12 +94,7 @@ namespace UnityEngine
 			}
 			else
 			{
-				result = method.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, null, null);
-			}
-			IEnumerator routine = result as IEnumerator;
-			if (kind == Kind.Start && routine != null)
-			{
-				behaviour.StartCoroutine(routine);
+				method.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, null, null);
 			}
 		}
 	}

@@ -49,7 +49,6 @@ namespace UnityEngine
 		/// </summary>
 		public static void Reset()
 		{
-			Coroutine.Reset();
 			Lifecycle.DestroyAll();
 			Coroutine.Reset();
 			Resources.Reset();

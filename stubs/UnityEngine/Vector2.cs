@@ -37,21 +37,6 @@ namespace UnityEngine
 			return new Vector2(a.x * d, a.y * d);
 		}
 
-		/// <summary>
-		/// Approximate, as in Unity: equal when the squared distance is below 1e-10.
-		/// </summary>
-		public static bool operator ==(Vector2 a, Vector2 b)
-		{
-			float dx = a.x - b.x;
-			float dy = a.y - b.y;
-			return dx * dx + dy * dy < 9.99999944E-11f;
-		}
-
-		public static bool operator !=(Vector2 a, Vector2 b)
-		{
-			return !(a == b);
-		}
-
 		public static implicit operator Vector3(Vector2 v)
 		{
 			return new Vector3(v.x, v.y, 0f);
@@ -60,16 +45,6 @@ namespace UnityEngine
 		public static implicit operator Vector2(Vector3 v)
 		{
 			return new Vector2(v.x, v.y);
-		}
-
-		public override bool Equals(object other)
-		{
-			return other is Vector2 v && x.Equals(v.x) && y.Equals(v.y);
-		}
-
-		public override int GetHashCode()
-		{
-			return x.GetHashCode() ^ (y.GetHashCode() << 2);
 		}
 	}
 }

@@ -38,31 +38,5 @@ namespace UnityEngine
 		{
 			return new Vector3(a.x * d, a.y * d, a.z * d);
 		}
-
-		/// <summary>
-		/// Approximate, as in Unity: equal when the squared distance is below 1e-10.
-		/// </summary>
-		public static bool operator ==(Vector3 a, Vector3 b)
-		{
-			float dx = a.x - b.x;
-			float dy = a.y - b.y;
-			float dz = a.z - b.z;
-			return dx * dx + dy * dy + dz * dz < 9.99999944E-11f;
-		}
-
-		public static bool operator !=(Vector3 a, Vector3 b)
-		{
-			return !(a == b);
-		}
-
-		public override bool Equals(object other)
-		{
-			return other is Vector3 v && x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z);
-		}
-
-		public override int GetHashCode()
-		{
-			return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2);
-		}
 	}
 }

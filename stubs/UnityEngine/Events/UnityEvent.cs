@@ -17,11 +17,6 @@ namespace UnityEngine.Events
 			m_listeners.Add(call);
 		}
 
-		public void RemoveListener(UnityAction call)
-		{
-			m_listeners.Remove(call);
-		}
-
 		/// <summary>
 		/// Calls the listeners present when it starts, in the order they were added.
 		/// </summary>
