@@ -135,6 +135,15 @@ public static class Scene
 		return clip;
 	}
 
+	/// <summary>
+	/// Gives the clip an event calling functionName at that time.
+	/// </summary>
+	private static AnimationClip On(AnimationClip clip, float time, string functionName)
+	{
+		clip.AddEvent(new AnimationEvent { time = time, functionName = functionName });
+		return clip;
+	}
+
 	private static Animation Animated(GameObject go, params AnimationClip[] clips)
 	{
 		Animation animation = go.GetComponent<Animation>() ?? go.AddComponent<Animation>();
@@ -154,7 +163,7 @@ public static class Scene
 
 	private static void OnClick(Button button, UnityAction action)
 	{
-		button.onClick.AddListener(action);
+		button.onClick.AddPersistentListener(action);
 	}
 
 	private static DCListController List(string name, Transform parent, int cells, GameObject cellTemplate, params Type[] contentComponents)
@@ -229,6 +238,7 @@ public static class Scene
 				LevelupObjectController controller = room.GetComponent<LevelupObjectController>();
 				controller.ItemTopic = topics[(c * RoomsPerCasino + r) % topics.Length];
 				controller.BaseIncomePerSecond = 10 * (c * RoomsPerCasino + r + 1);
+				controller.IsPurchased = c == 0 && r == 0;
 				controller.IncomeText = UiAdd<Text>("Income", room.transform);
 				room.GetComponent<Room>().Sector = sector;
 				Ui("Oddball", room.transform, typeof(RoomOddball));
@@ -286,7 +296,7 @@ public static class Scene
 		scroll.MaxTime = 0.5f;
 		scroll.Curve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
 		scroll.OnAnimationComplete = new UnityEvent();
-		scroll.ScreenAnimation = Animated(screens, Clip("screen_right_to_left", 0.5f), Clip("screen_left_to_right", 0.5f));
+		scroll.ScreenAnimation = Animated(screens, On(Clip("screen_right_to_left", 0.5f), 0.25f, "SwapScreens"), On(Clip("screen_left_to_right", 0.5f), 0.25f, "SwapScreens"));
 		for (int i = 0; i < 3; ++i)
 		{
 			Ui("Screen" + i, screens.transform).SetActive(i == 0);
@@ -339,6 +349,7 @@ public static class Scene
 		};
 		OnClick(boost.WatchAdButton, boost.OnWatchAdClicked);
 		OnClick(boost.SpinButton, boost.OnSpinClicked);
+		OnClick(UiAdd<Button>("Close", adBoost.transform), boost.OnCloseClicked);
 
 		BuildDoomsday(popups, investors);
 
@@ -409,6 +420,7 @@ public static class Scene
 		Transform screen = popup.transform;
 		doomsday.Popup = popup;
 		doomsday.Animator = popup.GetComponent<Animator>();
+		doomsday.Animator.runtimeAnimatorController = DoomsdayController();
 		doomsday.InputShield = UiAdd<CanvasGroup>("InputShield", screen);
 		doomsday.TutorialNodes = new GameObject[] { Ui("TutorialNode", screen) };
 		doomsday.NonTutorialNodes = new GameObject[] { Ui("NonTutorialNode", screen) };
@@ -457,10 +469,44 @@ public static class Scene
 		investors.listController = list;
 	}
 
+	/// <summary>
+	/// The red button's states: the cover opens on the first press and resets; the second press
+	/// brings the apocalypse, then the mutants are applied and the share panel shows. Leaving that
+	/// state gives back the input the second press blocked.
+	/// </summary>
+	private static RuntimeAnimatorController DoomsdayController()
+	{
+		RuntimeAnimatorController controller = new RuntimeAnimatorController();
+		AnimatorState setup = controller.AddState("investors_setup", null);
+		AnimatorState open = controller.AddState("button_open", Clip("cover_open", 0.5f));
+		AnimatorState pressed = controller.AddState("button_pressed", On(Clip("button_press", 1f), 0.5f, "OnDoomsdayApocalypseStart"));
+		AnimationClip applied = On(Clip("mutants_applied", 2f), 0f, "SwapEnvironments");
+		On(On(applied, 1f, "OnButtonSequenceComplete"), 1.5f, "OnMutantsApplied");
+		AnimatorState mutants = controller.AddState("mutants_applied", applied);
+		AnimatorState share = controller.AddState("share", null);
+
+		setup.AddTransition(open, "press_01");
+		open.AddTransition(setup, "reset_screen");
+		open.AddTransition(pressed, "press_02");
+		pressed.AddTransition(mutants, "apocalypse_complete");
+		mutants.AddTransition(setup, "reset_screen").hasExitTime = true;
+		mutants.AddTransition(share, "show_share");
+		share.AddTransition(setup, "show_share", false);
+
+		DoomsdaySequenceBehaviour sequenceEnd = ScriptableObject.CreateInstance<DoomsdaySequenceBehaviour>();
+		sequenceEnd.UnblockInputOnExit = true;
+		mutants.behaviours.Add(sequenceEnd);
+		return controller;
+	}
+
+	/// <summary>
+	/// Plays by itself once placed: its sound at the start, its end back to the doomsday screen.
+	/// </summary>
 	private static GameObject Apocalypse(string name, ClickerSound sound)
 	{
 		GameObject template = Ui(name, s_prefabs, typeof(ApocalypseEffect), typeof(AnimSoundEvent));
 		template.GetComponent<AnimSoundEvent>().Sound = sound;
+		Animated(template, On(On(Clip(name, 2f), 0f, "PlaySound"), 2f, "OnAnimationComplete")).playAutomatically = true;
 		return template;
 	}
 
@@ -526,7 +572,13 @@ public static class Scene
 		};
 		fairie.WalkAnimation = "walk";
 		fairie.DeathAnimation = "death";
-		fairie.Animation = Animated(present, Clip("walk", 1f), Clip("death", 0.5f));
+		AnimationClip death = Clip("death", 0.5f);
+		if (fairie is IVIPresent)
+		{
+			On(death, 0.25f, "EnableDeathParticles");
+		}
+		fairie.Animation = Animated(present, Clip("walk", 1f), death);
+		OnClick(present.GetComponent<Button>(), fairie.OnTapPrize);
 		return present;
 	}
 

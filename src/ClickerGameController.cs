@@ -6,8 +6,9 @@ using UnityEngine;
 using Facebook.MiniJSON;
 
 /// <summary>
-/// Owns the player's currencies and lifetime counters, loads the game data and the saved profile
-/// at start, and writes the profile (one JSON file under Application.persistentDataPath).
+/// Owns the player's currencies and lifetime counters, pays the rooms' income into cash each frame,
+/// loads the game data and the saved profile at start, and writes the profile (one JSON file under
+/// Application.persistentDataPath).
 /// </summary>
 [RequireComponent(typeof(CanvasGroup))]
 public class ClickerGameController : MonoBehaviour
@@ -39,6 +40,7 @@ public class ClickerGameController : MonoBehaviour
 
 	private float m_saveTimer;
 	private bool m_saveDue;
+	private GameState m_state;
 
 	public static ClickerGameController Instance
 	{
@@ -52,7 +54,19 @@ public class ClickerGameController : MonoBehaviour
 		}
 	}
 
-	public GameState State { get; set; }
+	/// <summary>
+	/// Swiping pages the screens only in the Main state.
+	/// </summary>
+	public GameState State
+	{
+		get { return m_state; }
+		set
+		{
+			m_state = value;
+			SwipeGesture.SwipeEnabled = value == GameState.Main;
+		}
+	}
+
 	public double CurrentCashTotal { get; set; }
 	public double CurrentGoldTotal { get; set; }
 	public double LifeTimeEarnings { get; set; }
@@ -67,6 +81,7 @@ public class ClickerGameController : MonoBehaviour
 
 	private void Start()
 	{
+		State = GameState.Main;
 		LoadGameData();
 		LoadProfile();
 		FairieManager.Instance.StartFairieMode();
@@ -75,6 +90,7 @@ public class ClickerGameController : MonoBehaviour
 	private void Update()
 	{
 		FairieManager.Instance.GamesActive = LevelUpObjectManager.Instance.GamesUnlocked;
+		AddCash(LevelUpObjectManager.Instance.TotalValuePerSecondForAllGames() * Time.deltaTime, false);
 
 		m_saveTimer += Time.deltaTime;
 		if (m_saveTimer >= SaveInterval)
@@ -112,22 +128,33 @@ public class ClickerGameController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The doomsday: pending investors are awarded and the cash starts again from zero.
+	/// The doomsday: pending investors are awarded, and the cash and the room upgrades bought with
+	/// it start again from nothing.
 	/// </summary>
 	public void SharesSold()
 	{
 		InvestorManager.Instance.AwardInvestors();
 		LifeTimeResets++;
 		CurrentCashTotal = 0;
+		UpgradesManager.Instance.listController.ResetListCells(false);
+		LevelUpObjectManager.Instance.ForceCellUpdates();
 		OddballManager.Instance.UpdateUserState();
 		SaveData(false);
 	}
 
+	/// <summary>
+	/// An income upgrade counts in the income of its topic's rooms once bought
+	/// (LevelupObjectController.IncomePerSecond): the rooms recompute.
+	/// </summary>
 	public void UpgradePurchased(IListItem upgrade, bool prePurchased)
 	{
 		if (upgrade.UpgradeType == ClickerConstants.UpgradeType.InvestorBonus)
 		{
 			InvestorManager.Instance.UpgradeInvestorBonus(upgrade);
+		}
+		else
+		{
+			LevelUpObjectManager.Instance.ForceCellUpdates();
 		}
 
 		if (!prePurchased)
@@ -222,6 +249,27 @@ public class ClickerGameController : MonoBehaviour
 		{
 			AdBoostManager.Instance.HasSpunWheelOnce = Convert.ToBoolean(value);
 		}
+		LoadUpgrades(profile, "RoomUpgrades", UpgradesManager.Instance.listController);
+		LoadUpgrades(profile, "ShopItems", ShopManager.Instance.listController);
+	}
+
+	/// <summary>
+	/// The bought items of the list are applied again.
+	/// </summary>
+	private void LoadUpgrades(Dictionary<string, object> profile, string key, DCListController list)
+	{
+		object value;
+		if (profile.TryGetValue(key, out value))
+		{
+			list.FromDictionary(value as Dictionary<string, object>);
+			foreach (DCListItem item in list.ListItems)
+			{
+				if (item.IsPurchased)
+				{
+					UpgradePurchased(item, true);
+				}
+			}
+		}
 	}
 
 	private void WriteProfile()
@@ -240,6 +288,8 @@ public class ClickerGameController : MonoBehaviour
 		profile.Add("OddballData", OddballManager.Instance.ToDictionary());
 		profile.Add("FriendCapsuleData", FriendCapsuleManager.Instance.ToDictionary());
 		profile.Add("HasSpunWheelOnce", AdBoostManager.Instance.HasSpunWheelOnce);
+		profile.Add("RoomUpgrades", UpgradesManager.Instance.listController.ToDictionary());
+		profile.Add("ShopItems", ShopManager.Instance.listController.ToDictionary());
 
 		File.WriteAllText(ProfilePath, Json.Serialize(profile));
 	}

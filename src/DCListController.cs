@@ -15,17 +15,25 @@ public class DCListController : MonoBehaviour
 	public int CellCount = 15;
 
 	private readonly List<DCListObjectController> m_cells = new List<DCListObjectController>();
+	private readonly List<IListItem> m_items = new List<IListItem>();
+	private List<DCListItem> m_listItems = new List<DCListItem>();
 	private Vector3 m_contentStartPosition;
 
 	/// <summary>
 	/// The cells.
 	/// </summary>
-	public List<IListItem> Items { get; private set; } = new List<IListItem>();
+	public List<IListItem> Items
+	{
+		get { return m_items; }
+	}
 
 	/// <summary>
 	/// The data, in the order the cells take it.
 	/// </summary>
-	public List<DCListItem> ListItems { get; private set; } = new List<DCListItem>();
+	public List<DCListItem> ListItems
+	{
+		get { return m_listItems; }
+	}
 
 	public int CurrentIndex { get; set; }
 
@@ -34,7 +42,7 @@ public class DCListController : MonoBehaviour
 	/// </summary>
 	public void SetupListCells(List<DCListItem> items)
 	{
-		ListItems = items;
+		m_listItems = items;
 		m_contentStartPosition = Content.localPosition;
 
 		for (int i = 0; i < CellCount; i++)
@@ -82,6 +90,36 @@ public class DCListController : MonoBehaviour
 		{
 			Content.localPosition = m_contentStartPosition;
 		}
+	}
+
+	/// <summary>
+	/// The items' purchase states, each under its ObjectId.
+	/// </summary>
+	public Dictionary<string, object> ToDictionary()
+	{
+		Dictionary<string, object> data = new Dictionary<string, object>();
+		for (int i = 0; i < ListItems.Count; i++)
+		{
+			ListItems[i].ToDictionary(data);
+		}
+		return data;
+	}
+
+	/// <summary>
+	/// Reads the purchase states saved by ToDictionary and places the unbought items in the cells
+	/// again.
+	/// </summary>
+	public void FromDictionary(Dictionary<string, object> data)
+	{
+		object value;
+		for (int i = 0; i < ListItems.Count; i++)
+		{
+			if (data.TryGetValue(ListItems[i].ObjectId, out value))
+			{
+				ListItems[i].FromDictionary(value as Dictionary<string, object>);
+			}
+		}
+		PlaceItems();
 	}
 
 	private void PlaceItems()

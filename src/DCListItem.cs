@@ -30,9 +30,9 @@ public class DCListItem : IListItem
 	{
 		ObjectId = gameData["ObjectId"].ToString();
 		ItemName = gameData["ItemName"].ToString();
-		ItemTopic = Enum.Parse<ClickerConstants.TopicType>(gameData["Topic"].ToString());
-		UpgradeType = Enum.Parse<ClickerConstants.UpgradeType>(gameData["UpgradeType"].ToString());
-		CashType = Enum.Parse<ClickerConstants.CashType>(gameData["CashType"].ToString());
+		ItemTopic = (ClickerConstants.TopicType)Enum.Parse(typeof(ClickerConstants.TopicType), gameData["Topic"].ToString());
+		UpgradeType = (ClickerConstants.UpgradeType)Enum.Parse(typeof(ClickerConstants.UpgradeType), gameData["UpgradeType"].ToString());
+		CashType = (ClickerConstants.CashType)Enum.Parse(typeof(ClickerConstants.CashType), gameData["CashType"].ToString());
 		Reward = JSONTools.ReadDouble(gameData["Reward"]);
 		Price = JSONTools.ReadDouble(gameData["Price"]);
 		Image = gameData["Image"].ToString();

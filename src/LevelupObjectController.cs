@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
 /// One room's purchase state and income. The income is computed on every read, so it always holds
-/// the current investor bonus, ad boosts and oddball perks.
+/// the current investor bonus, ad boosts, bought income upgrades and oddball perks; the income text
+/// is rewritten every frame.
 /// </summary>
 public class LevelupObjectController : MonoBehaviour
 {
@@ -11,14 +13,10 @@ public class LevelupObjectController : MonoBehaviour
 	public double BaseIncomePerSecond;
 	public Text IncomeText;
 
-	[SerializeField]
-	private bool m_isPurchased;
-
-	public bool IsPurchased
-	{
-		get { return m_isPurchased; }
-		set { m_isPurchased = value; }
-	}
+	/// <summary>
+	/// Set in the scene: a new player owns the first room.
+	/// </summary>
+	public bool IsPurchased;
 
 	public double IncomePerSecond
 	{
@@ -26,6 +24,7 @@ public class LevelupObjectController : MonoBehaviour
 		{
 			double income = BaseIncomePerSecond * (1 + InvestorManager.Instance.InvestorModifier / 100);
 			income *= AdBoostManager.Instance.CurrentMultiplier * AdBoostManager.Instance.ExtraMultiplier;
+			income *= UpgradeMultiplier(UpgradesManager.Instance.listController.ListItems) * UpgradeMultiplier(ShopManager.Instance.listController.ListItems);
 
 			Room room = GetComponent<Room>();
 			if (room != null)
@@ -36,11 +35,33 @@ public class LevelupObjectController : MonoBehaviour
 		}
 	}
 
+	private void Update()
+	{
+		Refresh();
+	}
+
 	public void Refresh()
 	{
 		if (IncomeText != null)
 		{
 			IncomeText.text = ClickerHelpers.PrettyPrintDouble(IncomePerSecond, 2, true);
 		}
+	}
+
+	/// <summary>
+	/// The product of the Rewards of the bought income upgrades of this room's topic.
+	/// </summary>
+	private double UpgradeMultiplier(List<DCListItem> upgrades)
+	{
+		double multiplier = 1;
+		for (int i = 0; i < upgrades.Count; i++)
+		{
+			DCListItem upgrade = upgrades[i];
+			if (upgrade.IsPurchased && upgrade.UpgradeType == ClickerConstants.UpgradeType.Income && upgrade.ItemTopic == ItemTopic)
+			{
+				multiplier *= upgrade.Reward;
+			}
+		}
+		return multiplier;
 	}
 }

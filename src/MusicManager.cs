@@ -19,6 +19,7 @@ public class MusicManager : MonoBehaviour
 	public MusicTrack[] Tracks = new MusicTrack[0];
 
 	private AudioSource m_source;
+	private MusicTrackType m_currentTrack = MusicTrackType.None;
 
 	public static MusicManager Instance
 	{
@@ -35,7 +36,11 @@ public class MusicManager : MonoBehaviour
 	/// <summary>
 	/// The track last asked for, None once stopped.
 	/// </summary>
-	public MusicTrackType CurrentTrack { get; private set; } = MusicTrackType.None;
+	public MusicTrackType CurrentTrack
+	{
+		get { return m_currentTrack; }
+		private set { m_currentTrack = value; }
+	}
 
 	private AudioSource Source
 	{

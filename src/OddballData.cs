@@ -43,7 +43,7 @@ public class OddballData
 		}
 		if (row.TryGetValue("Room", out value))
 		{
-			Room = Enum.Parse<ClickerConstants.TopicType>(value.ToString());
+			Room = (ClickerConstants.TopicType)Enum.Parse(typeof(ClickerConstants.TopicType), value.ToString());
 		}
 		if (row.TryGetValue("ProfitBonus", out value))
 		{

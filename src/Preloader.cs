@@ -9,11 +9,6 @@ public class Preloader : MonoBehaviour
 {
 	private List<GameObject> m_queue = new List<GameObject>();
 
-	/// <summary>
-	/// How many objects have been loaded so far.
-	/// </summary>
-	public int LoadedCount { get; private set; }
-
 	public void Add(GameObject template)
 	{
 		m_queue.Add(template);
@@ -33,7 +28,6 @@ public class Preloader : MonoBehaviour
 			GameObject copy = Instantiate(template);
 			template.SetActive(wasActive);
 			Destroy(copy);
-			LoadedCount++;
 		}
 		m_queue.Clear();
 	}

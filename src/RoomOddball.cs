@@ -64,9 +64,9 @@ public class RoomOddball : MonoBehaviour
 
 	private void CreateOddball(Oddball oddball)
 	{
-		// A missing, invalid or unowned oddball leaves CharacterObject null, so a later refresh or
-		// add can try again.
-		if (oddball != null && oddball.IsValid && oddball.IsUnlocked)
+		// A missing or invalid oddball leaves CharacterObject null, so a later refresh or add can
+		// try again.
+		if (oddball != null && oddball.IsValid)
 		{
 			OddballManager.Instance.PerksManager.AddPerks(oddball);
 

@@ -86,26 +86,6 @@ public class SoundManager : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// Host reader: whether any source is playing the sound's clip.
-	/// </summary>
-	public bool IsPlaying(ClickerSound sound)
-	{
-		AudioClip clip = GetSoundClip(sound);
-		if (clip == null)
-		{
-			return false;
-		}
-		foreach (AudioSource source in m_sources)
-		{
-			if (source.clip == clip && source.isPlaying)
-			{
-				return true;
-			}
-		}
-		return false;
-	}
-
 	private AudioSource Play(AudioClip clip, bool looped, float volume, bool bDelay, bool bUsePitchVariation)
 	{
 		if (clip == null)

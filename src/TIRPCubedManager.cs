@@ -5,7 +5,8 @@ using MelriLor.Core;
 using MelriLor.PCubed.Services;
 
 /// <summary>
-/// The game's link to the PCubed server: device and Facebook logins and push registration.
+/// The game's link to the PCubed server: device and Facebook logins and push registration. The
+/// server's client shows the forced-upgrade dialog with TIRForcedUpgradeHandler's texts.
 /// </summary>
 public class TIRPCubedManager : Singleton<TIRPCubedManager>
 {
@@ -13,7 +14,7 @@ public class TIRPCubedManager : Singleton<TIRPCubedManager>
 
 	private void Awake()
 	{
-		PCubedManager = new MelriLor.PCubed.PCubedManager();
+		PCubedManager = new MelriLor.PCubed.PCubedManager(new TIRForcedUpgradeHandler());
 	}
 
 	/// <summary>

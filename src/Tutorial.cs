@@ -2,7 +2,6 @@ public class Tutorial
 {
 	public enum TutorialType
 	{
-		Presents,
 		Presents2,
 		EnableNotifications,
 		UsePressureGauge,

@@ -97,17 +97,11 @@ public class TutorialManager : MonoBehaviour
 		return m_complete.Contains(type);
 	}
 
+	/// <summary>
+	/// Presents give cash from the start, and shares and gold once the player has had a doomsday.
+	/// </summary>
 	public bool IsUnlocked(Unlockable unlockable)
 	{
-		switch (unlockable)
-		{
-			case Unlockable.PresentsWithCoins:
-				return IsComplete(Tutorial.TutorialType.Presents);
-			case Unlockable.PresentsWithShares:
-				return IsComplete(Tutorial.TutorialType.DoomsdayIntro);
-			case Unlockable.PresentsWithGold:
-				return IsComplete(Tutorial.TutorialType.UnlockSpace);
-		}
-		return false;
+		return unlockable == Unlockable.PresentsWithCoins || ClickerGameController.Instance.LifeTimeResets > 0;
 	}
 }

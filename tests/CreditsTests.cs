@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using MelriLor.Core;
 using UnityEngine;
 using UnityEngine.UI;
@@ -7,33 +6,22 @@ using Xunit;
 
 public class CreditsTests : SceneTest
 {
-	private static PopupLauncher Launcher
-	{
-		get { return Game._clickerUIController.Buttons.First(button => button.PopupName == "Credits"); }
-	}
-
 	private static ScrollRect Scroll
 	{
 		get { return PopupManager.Instance.Get("Credits").GetComponent<ScrollRect>(); }
 	}
 
 	/// <summary>
-	/// Opens the credits (they build their rows when they first wake) with that app version.
+	/// Seconds the roll takes from the top to the end.
 	/// </summary>
-	private static void Open(string version)
+	private static float RollTime
 	{
-		string previous = Parameters.AppVersion;
-		Parameters.AppVersion = version;
-		try
-		{
-			Launcher.Button.isOn = true;
-		}
-		finally
-		{
-			Parameters.AppVersion = previous;
-		}
+		get { return ((RectTransform)Scroll.content).sizeDelta.y / Scroll.GetComponent<Credits>().ScrollSpeed; }
 	}
 
+	/// <summary>
+	/// Each row as its prefab's name and its text.
+	/// </summary>
 	private static List<string> Rows()
 	{
 		List<string> rows = new List<string>();
@@ -45,44 +33,38 @@ public class CreditsTests : SceneTest
 	}
 
 	[Fact]
-	public void TheCreditsShowTheDataInOrderAndScrollInALoop()
+	public void TheCreditsShowTheDataInOrderAndScrollUp()
 	{
-		Open("1.2.3");
+		Click(Hud("Credits"));
 
-		Assert.Equal(new[]
+		List<string> expected = new List<string>
 		{
 			"CreditsHeader:", "CreditsTitle:Credits", "CreditsTitle:Design", "CreditsEntry:A. Designer", "CreditsEntry:B. Artist",
-			"CreditsSpace:", "CreditsTitle:Programming", "CreditsEntry:C. Coder",
-			"CreditsCopyright:(c) 2026 The Studio\nAll rights reserved", "CreditsEntry:Version 1.2.3", "CreditsFooter:",
-		}, Rows());
-		Assert.Equal(1f, Scroll.verticalNormalizedPosition);
-
-		Run(1f);
-		Assert.Equal(1f - 50f / 2000f, Scroll.verticalNormalizedPosition, 4);
-
-		Scroll.verticalNormalizedPosition = 0.001f;
-		Run(Step);
-		Assert.Equal(1f, Scroll.verticalNormalizedPosition);
+			"CreditsSpace:", "CreditsTitle:Programming", "CreditsEntry:C. Coder", "CreditsCopyright:(c) 2026 The Studio\nAll rights reserved",
+		};
+		if (Parameters.AppVersion != Parameters.UnknownParamString)
+		{
+			expected.Add("CreditsEntry:Version " + Parameters.AppVersion);
+		}
+		expected.Add("CreditsFooter:");
+		Assert.Equal(expected, Rows());
+		Assert.Equal(1f - Step / RollTime, Scroll.verticalNormalizedPosition, 5);
 	}
 
 	[Fact]
-	public void WithNoKnownVersionThereIsNoVersionRowAndReloadingOrReopeningBuildsNothingTwice()
+	public void TheCreditsStartOverAtTheTopAfterTheEndAndOnReopening()
 	{
-		Open(Parameters.UnknownParamString);
+		Click(Hud("Credits"));
 		List<string> rows = Rows();
-		Assert.DoesNotContain(rows, row => row.Contains("Version"));
-		Assert.Equal("CreditsFooter:", rows.Last());
+		Run(RollTime - 0.5f);
+		Assert.InRange(Scroll.verticalNormalizedPosition, 0f, 0.02f);
+		Run(0.5f);
+		Assert.InRange(Scroll.verticalNormalizedPosition, 0.99f, 1f);
 
-		Run(1f);
-		PopupManager.Instance.Get("Credits").GetComponent<Credits>().Reload();
+		Run(10f);
+		Click(Hud("Credits"));
+		Click(Hud("Credits"));
+		Assert.Equal(1f - Step / RollTime, Scroll.verticalNormalizedPosition, 5);
 		Assert.Equal(rows, Rows());
-		Assert.Equal(1f, Scroll.verticalNormalizedPosition);
-
-		Run(1f);
-		Launcher.Button.isOn = false;
-		Assert.False(PopupManager.Instance.Get("Credits").gameObject.activeSelf);
-		Open("1.2.3");
-		Assert.Equal(rows, Rows());
-		Assert.Equal(1f, Scroll.verticalNormalizedPosition);
 	}
 }

@@ -7,166 +7,170 @@ using Xunit;
 
 public class HudTests : SceneTest
 {
-	private static DCToggle Toggle(string popup)
+	private static T Find<T>() where T : Component
 	{
-		return (DCToggle)Game._clickerUIController.Buttons.First(button => button.PopupName == popup).Button;
+		return Object.FindObjectOfType<T>();
 	}
 
-	private static bool[] ReadyStates()
+	private static bool Ready(string popup)
 	{
-		return new[] { "AdBoost", "Perks", "Investors", "Shop" }.Select(popup => Toggle(popup).ReadyEnabled).ToArray();
+		return ((DCToggle)Hud(popup)).ReadyEnabled;
 	}
 
-	private static void Swipe(Vector2 from, Vector2 to)
+	private static bool[] ReadyMarks()
+	{
+		return new[] { "AdBoost", "Perks", "Investors", "Shop" }.Select(Ready).ToArray();
+	}
+
+	private static Button AdBoostButton(string name)
+	{
+		return ButtonOf(PopupManager.Instance.Get("AdBoost"), name);
+	}
+
+	/// <summary>
+	/// A finger down at from, still for a while, then moved to to and lifted.
+	/// </summary>
+	private static void Drag(Vector2 from, Vector2 to, float still = 0f)
 	{
 		Input.SetTouches(new Touch(TouchPhase.Began, from));
 		Player.Frame(Step);
+		Input.SetTouches();
+		Run(still);
 		Input.SetTouches(new Touch(TouchPhase.Moved, to));
 		Player.Frame(Step);
 		Input.SetTouches();
 	}
 
 	[Fact]
-	public void TheHudButtonsShowWhatIsReadyAndHomeClosesTheOpenPopup()
+	public void BuyingAShopItemWithGoldLowersTheShownTotalAndPlaysTheGoldEffect()
+	{
+		RelaunchWith("{\"CurrentGoldTotal\":1234.6}");
+		Text gold = Find<GoldDisplay>().GoldText;
+		Animation effect = Find<GoldEffect>().GetComponent<Animation>();
+		Assert.Equal("1,235", gold.text);
+		Assert.False(effect.isPlaying);
+
+		Click(Hud("Shop"));
+		Click(((DCListObjectController)ShopManager.Instance.listController.Items[0]).PurchaseButton);
+		Assert.Equal("1,225", gold.text);
+		Assert.True(effect.isPlaying);
+	}
+
+	[Fact]
+	public void EachHudToggleIsMarkedReadyWhileItsOfferCanBeTaken()
 	{
 		Run(1f);
-		Assert.Equal(new[] { false, false, false, false }, ReadyStates());
+		Assert.Equal(new[] { false, false, true, false }, ReadyMarks());
 
-		SingletonInstance<AdvertisingManager>.Instance.CacheVideo();
-		Game.AddCash(100, false);
-		Game.AddGold(10);
-		LevelUpObjectManager.Instance.Controllers[0].IsPurchased = true;
+		RelaunchWith("{\"CurrentCashTotal\":90,\"CurrentGoldTotal\":10,\"InvestorData\":{\"CurrentInvestorTotal\":39}}");
 		Run(0.5f);
-		Assert.Equal(new[] { true, true, true, true }, ReadyStates());
-		Assert.True(Toggle("Shop").m_readyAnimation.isPlaying);
+		Assert.Equal(new[] { false, false, false, true }, ReadyMarks());
+		Click(Hud("AdBoost"));
+		Click(AdBoostButton("Close"));
+		Run(1f);
+		Assert.Equal(new[] { true, true, false, true }, ReadyMarks());
+		Click(Hud("AdBoost"));
+		Click(AdBoostButton("SpinButton"));
+		Run(6.5f);
+		Assert.False(Ready("AdBoost"));
 
-		AdBoostManager.Instance.SetMultiplier(2);
-		Toggle("Perks").isOn = true;
-		UpgradesManager.Instance.listController.Items.Cast<DCListObjectController>().First().PurchaseButton.onClick.Invoke();
-		Player.Frame(Step);
-		Assert.False(Toggle("Perks").ReadyEnabled);
+		RelaunchWith("{\"InvestorData\":{\"CurrentInvestorTotal\":40}}");
 		Run(0.5f);
-		Assert.False(Toggle("AdBoost").ReadyEnabled);
+		Assert.True(Ready("Investors"));
+	}
 
-		SproingyScrollRect casinoScroll = Object.FindObjectOfType<SproingyScrollRect>();
-		casinoScroll.verticalNormalizedPosition = 0.3f;
-		Object.FindObjectOfType<HomeButton>().GetComponent<Button>().onClick.Invoke();
-		Assert.False(Toggle("Perks").isOn);
+	[Fact]
+	public void HomeClosesTheOpenPopupAndScrollsTheCasinosToTheTop()
+	{
+		SproingyScrollRect[] scrolls = CasinoManager.Instance.casinoControllers.Select(casino => casino.GetComponentInChildren<SproingyScrollRect>()).ToArray();
+		Click(Hud("Perks"));
+		Assert.All(scrolls, scroll => Assert.NotEqual(1f, scroll.verticalNormalizedPosition));
+
+		Click(Find<HomeButton>().GetComponent<Button>());
+		Assert.False(Hud("Perks").isOn);
 		Assert.False(PopupManager.Instance.Get("Perks").IsOpen);
-		Assert.Equal(1f, casinoScroll.verticalNormalizedPosition);
+		Assert.All(scrolls, scroll => Assert.Equal(1f, scroll.verticalNormalizedPosition));
 	}
 
 	[Fact]
-	public void MutantsAreReadyForAQuarterMoreOnRestartOrAnUnlockedAffordableUpgrade()
+	public void TheOfferBannerShowsDuringASaleAndPulsesWithTheReadyMarkWhileTheShopIsClosed()
 	{
-		InvestorManager investors = InvestorManager.Instance;
-		investors.CurrentInvestorTotal = 39;
-		Run(1f);
-		Assert.False(Toggle("Investors").ReadyEnabled);
-
-		investors.CurrentInvestorTotal = 40;
+		RelaunchWith("{\"CurrentGoldTotal\":10}");
 		Run(0.5f);
-		Assert.True(Toggle("Investors").ReadyEnabled);
-
-		investors.CurrentInvestorTotal = 8;
-		Game.AddCash(10, false);
-		LevelUpObjectManager.Instance.Controllers[0].IsPurchased = true;
-		Run(0.5f);
-		Assert.False(Toggle("Investors").ReadyEnabled);
-
-		investors.CurrentInvestorTotal = 4;
-		Run(0.5f);
-		Assert.True(Toggle("Investors").ReadyEnabled);
-	}
-
-	[Fact]
-	public void AHorizontalSwipePagesTheScreensButSteepShortOrSlowDragsDoNot()
-	{
-		ItemScrollAnimation screens = Game.arrowSelector.Screens;
-		SwipeGesture.SwipeEnabled = true;
-		try
-		{
-			Swipe(new Vector2(800f, 900f), new Vector2(500f, 1200f));
-			Swipe(new Vector2(800f, 900f), new Vector2(650f, 900f));
-			Input.SetTouches(new Touch(TouchPhase.Began, new Vector2(800f, 900f)));
-			Player.Frame(Step);
-			Input.SetTouches();
-			Run(3.1f);
-			Input.SetTouches(new Touch(TouchPhase.Moved, new Vector2(300f, 900f)));
-			Player.Frame(Step);
-			Assert.Equal(0, screens.CurrentIndex);
-
-			Swipe(new Vector2(800f, 900f), new Vector2(400f, 1100f));
-			Assert.Equal(1, screens.CurrentIndex);
-			Assert.True(Game._clickerUIController.IsInputBlocked);
-			screens.SwapScreens();
-			Run(0.6f);
-			Assert.Equal(-1080f, screens.transform.localPosition.x);
-			Assert.False(screens.transform.GetChild(0).gameObject.activeSelf);
-			Assert.False(Game._clickerUIController.IsInputBlocked);
-
-			Swipe(new Vector2(300f, 900f), new Vector2(700f, 900f));
-			Assert.Equal(0, screens.CurrentIndex);
-		}
-		finally
-		{
-			SwipeGesture.SwipeEnabled = false;
-		}
-	}
-
-	[Fact]
-	public void TheOfferBannerShowsOnlyDuringASaleOnAnEnabledToggleAndPulsesWithIt()
-	{
-		DCToggle shop = Toggle("Shop");
-		Animation banner = shop.GetComponent<ShopButtonBanner>().OfferBanner.GetComponent<Animation>();
-		Game.AddGold(10);
-		Run(1f);
-		Assert.False(banner.gameObject.activeSelf);
+		DCToggle shop = (DCToggle)Hud("Shop");
+		GameObject banner = shop.GetComponent<ShopButtonBanner>().OfferBanner;
+		Animation pulse = banner.GetComponent<Animation>();
+		Assert.False(banner.activeSelf);
 
 		SaleInformation sale = new SaleInformation("spring");
 		Singleton<StoreManager>.Instance.StartSale(sale);
 		Run(0.3f);
-		Assert.True(banner.isPlaying);
-		Assert.Equal(shop.m_readyAnimation["ready_pulse"].time, banner["offer_pulse"].time);
-
-		shop.isOn = true;
-		Assert.False(banner.isPlaying);
-		shop.isOn = false;
-		Assert.True(banner.isPlaying);
-
-		shop.m_DisabledOff.SetActive(true);
-		Player.Frame(Step);
-		Assert.False(banner.gameObject.activeSelf);
-		shop.m_DisabledOff.SetActive(false);
-		Player.Frame(Step);
-		Assert.True(banner.gameObject.activeSelf);
+		Assert.True(pulse.isPlaying);
+		Assert.Equal(shop.m_readyAnimation["ready_pulse"].time, pulse["offer_pulse"].time);
+		Click(shop);
+		Assert.True(banner.activeSelf);
+		Assert.False(pulse.isPlaying);
+		Click(shop);
+		Assert.True(pulse.isPlaying);
 
 		Singleton<StoreManager>.Instance.EndSale(sale);
-		Assert.False(banner.gameObject.activeSelf);
+		Assert.False(banner.activeSelf);
 	}
 
 	[Fact]
-	public void GoldShowsItsLoadedTotalItsEffectPlaysOnADropAndRealDepthAddsOnlyAnOverrideOffset()
+	public void AHorizontalDragPagesTheScreensButSteepShortOrSlowDragsAndDragsOverTheWheelDoNot()
 	{
-		Game.AddGold(1234.6);
-		Game.SaveData(false);
-		Rebuild();
-		Assert.Equal("1,235", Object.FindObjectOfType<GoldDisplay>().GoldText.text);
-		Animation effect = Object.FindObjectOfType<GoldEffect>().GetComponent<Animation>();
-		Game.AddGold(5);
-		Player.Frame(Step);
-		Assert.False(effect.isPlaying);
-		Game.AddGold(-10);
-		Player.Frame(Step);
-		Assert.True(effect.isPlaying);
+		ItemScrollAnimation screens = Game.arrowSelector.Screens;
+		Drag(new Vector2(800f, 900f), new Vector2(400f, 950f));
+		Assert.True(Game._clickerUIController.InputBlocker.activeSelf);
+		Assert.False(screens.transform.GetChild(1).gameObject.activeSelf);
+		Run(0.5f);
+		Assert.True(screens.transform.GetChild(1).gameObject.activeSelf);
+		Assert.False(screens.transform.GetChild(0).gameObject.activeSelf);
+		Assert.Equal(-1080f, screens.transform.localPosition.x);
+		Assert.False(Game._clickerUIController.InputBlocker.activeSelf);
 
-		Graphic overlay = Object.FindObjectOfType<SortOrderOverrideCanvas>().GetComponentInChildren<Image>();
-		Graphic plain = Object.FindObjectOfType<GoldDisplay>().GoldText;
-		overlay.depth = 3;
-		plain.depth = 3;
-		Assert.Equal(103, overlay.realDepth());
-		Assert.Equal(3, plain.realDepth());
-		overlay.depth = -1;
-		Assert.Equal(-1, overlay.realDepth());
+		Drag(new Vector2(800f, 900f), new Vector2(500f, 1200f));
+		Drag(new Vector2(800f, 900f), new Vector2(650f, 900f));
+		Drag(new Vector2(800f, 900f), new Vector2(300f, 900f), 3.1f);
+		Click(Hud("AdBoost"));
+		Drag(new Vector2(800f, 900f), new Vector2(300f, 900f));
+		Click(AdBoostButton("Close"));
+		Assert.Equal(1, screens.CurrentIndex);
+
+		Drag(new Vector2(300f, 900f), new Vector2(700f, 900f));
+		Assert.Equal(0, screens.CurrentIndex);
+	}
+
+	[Fact]
+	public void TheHumanCountNamesOneHuman()
+	{
+		Assert.Equal("1 Human", Find<HumanCountAttaboy>().GetComponent<Text>().text);
+	}
+
+	[Fact]
+	public void TheHudScaleFollowsTheScreenSize()
+	{
+		Screen.width = 2160;
+		Screen.height = 3840;
+		Player.Frame(Step);
+		Assert.Equal(new Vector3(0.5f, 0.5f, 0.5f), Find<InverseScaleTransform>().transform.localScale);
+	}
+
+	[Fact]
+	public void TheBackgroundUVsScrollWithTheFixedFrames()
+	{
+		Run(0.9f);
+		AnimateUV background = Find<AnimateUV>();
+		Assert.Equal(background.uvAnimationRate.x * background.speed * Time.time, background.xTexture.uvRect.x, 1e-9f);
+	}
+
+	[Fact]
+	public void TheOverlayCanvasOffsetsTheDepthOfItsGraphicsOnly()
+	{
+		Graphic overlay = Find<SortOrderOverrideCanvas>().GetComponentInChildren<Image>();
+		Graphic plain = Find<GoldDisplay>().GoldText;
+		Assert.Equal(Find<SortOrderOverrideCanvas>().depth + overlay.depth, overlay.realDepth());
+		Assert.Equal(plain.depth, plain.realDepth());
 	}
 }

@@ -1,13 +1,18 @@
 using System.Linq;
-using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class InvestorTests : SceneTest
 {
+	private const string Earned = "{\"LifeTimeEarnings\":4e13,\"CurrentCashTotal\":100";
+
 	private static InvestorManager Investors
 	{
 		get { return InvestorManager.Instance; }
+	}
+
+	private static DoomsdayScreenController Doomsday
+	{
+		get { return PopupManager.Instance.Get("Investors").GetComponent<DoomsdayScreenController>(); }
 	}
 
 	private static DCInvestorObjectController[] Cells
@@ -15,162 +20,108 @@ public class InvestorTests : SceneTest
 		get { return Investors.listController.Items.Cast<DCInvestorObjectController>().ToArray(); }
 	}
 
-	private static string[] Shown
+	private static void SellShares()
 	{
-		get { return Cells.Where(cell => cell.gameObject.activeSelf).Select(cell => cell.ObjectId).ToArray(); }
+		Click(ButtonOf(Doomsday, "SellShares"));
 	}
 
-	private static void Press(Component parent, string name)
+	private static void Answer(string button)
 	{
-		parent.GetComponentsInChildren<Button>(true).First(button => button.name == name).onClick.Invoke();
+		Click(ButtonOf(PopupDialog.Instance, button));
 	}
 
-	private static void OpenInvestors()
+	private static void Buy(DCInvestorObjectController cell)
 	{
-		Game._clickerUIController.Buttons[0].Button.isOn = true;
-	}
-
-	private static void SellShares(string answer)
-	{
-		Press(PopupManager.Instance.Get("Investors"), "SellShares");
-		Assert.True(PopupDialog.Instance.gameObject.activeSelf);
-		Press(PopupDialog.Instance, answer);
-		Assert.False(PopupDialog.Instance.gameObject.activeSelf);
+		Click(ButtonOf(cell, "Buy"));
 	}
 
 	[Fact]
-	public void EarningsGivePendingInvestorsThatTheDialogSells()
+	public void SellingTheSharesAwardsThePendingInvestorsAndStartsOver()
 	{
-		Game.AddCash(4e13, false);
-		Run(Step);
-		Assert.Equal(300, Investors.InvestorsGainedOnRestart);
+		RelaunchWith(Earned + "}");
+		Click(Hud("Investors"));
+		SellShares();
+		Assert.StartsWith("You are about to gain 301.00 shares.", PopupDialog.Instance.Description.text);
+		Assert.Equal("Claiming will increase your profits by 602%", PopupDialog.Instance.Sections.text);
+		Answer("Yes");
 
-		OpenInvestors();
-		Press(PopupManager.Instance.Get("Investors"), "SellShares");
-		Assert.StartsWith("You are about to gain 300.00 shares.", PopupDialog.Instance.Description.text);
-		Assert.Equal("Claiming will increase your profits by 600%", PopupDialog.Instance.Sections.text);
-		Press(PopupDialog.Instance, "Yes");
-		Run(Step);
-
-		Assert.Equal(300, Investors.CurrentInvestorTotal);
-		Assert.Equal(0, Investors.InvestorsGainedOnRestart);
-		Assert.Equal(0, Game.CurrentCashTotal);
+		Assert.Equal(301, Investors.CurrentInvestorTotal, 6);
 		Assert.Equal(1, Game.LifeTimeResets);
+		Assert.Equal(LevelUpObjectManager.Instance.TotalValuePerSecondForAllGames() * Step, Game.CurrentCashTotal, 6);
 		Assert.Contains("ReportShareClaim", ClickerAnalytics.Instance.Events);
 	}
 
 	[Fact]
-	public void PendingInvestorsFollowTheCurveTheRoomsAndTheLinearRegime()
+	public void PendingInvestorsFollowTheEarningsCurvePlusTheRoomsThenTheLinearRegimeAfterAReset()
 	{
-		Game.AddCash(1e13, false);
-		LevelUpObjectManager.Instance.Controllers[0].IsPurchased = true;
-		Run(Step);
-		Assert.Equal(151, Investors.InvestorsGainedOnRestart);
-
-		Game.LifeTimeEarnings = 1e12;
-		Run(Step);
-		Assert.Equal(151, Investors.InvestorsGainedOnRestart);
-		Game.LifeTimeEarnings = 1e13;
-
-		Game.CurrentCashTotal = 4;
-		Run(Step);
+		RelaunchWith("{\"LifeTimeEarnings\":1e13,\"CurrentCashTotal\":2,\"InvestorData\":{\"InvestorsGainedOnRestart\":500}}");
 		Assert.Equal(0, Investors.InvestorsGainedOnRestart);
+		Run(2 * Step);
+		Assert.Equal(150 + 1, Investors.InvestorsGainedOnRestart, 6);
 
-		// Shares from a present raise the baseline above the curve: after the reset only the
-		// linear share of the way to 1.1 times the baseline is pending.
-		Game.CurrentCashTotal = 10;
-		Run(Step);
-		Investors.AddSharesBonus(1349);
-		Game.SharesSold();
-		Assert.Equal(1500, Investors.LifeTimeInvestorsAtLastReset);
-		Game.AddCash(6e14, false);
-		Run(Step);
+		// Shares from presents put the baseline above the curve: a linear part of the way to 1.1
+		// times the baseline (1.21e15 earnings) is pending.
+		RelaunchWith("{\"LifeTimeEarnings\":6.1e14,\"CurrentCashTotal\":100,\"LifeTimeResets\":1,\"InvestorData\":{\"CurrentInvestorTotal\":1500,\"LifeTimeInvestorsEarned\":1500,\"LifeTimeEarningsAtLastReset\":1e13,\"LifeTimeInvestorsAtLastReset\":1500}}");
 		Assert.Equal(75 + 1, Investors.InvestorsGainedOnRestart, 6);
 	}
 
 	[Fact]
-	public void TheDialogWarnsBelowFiveSharesAndBelowAQuarterAndNoChangesNothing()
+	public void TheDialogAsksToWaitBelowFiveSharesOrAQuarterOfTheMutantsAndNoChangesNothing()
 	{
-		Game.CurrentCashTotal = 10;
-		for (int i = 0; i < 5; ++i)
-		{
-			LevelUpObjectManager.Instance.Controllers[i].IsPurchased = true;
-		}
-		Run(Step);
-		Assert.Equal(5, Investors.InvestorsGainedOnRestart);
-		SellShares("No");
+		Run(1f);
+		Click(Hud("Investors"));
+		SellShares();
 		Assert.StartsWith("You should wait until you gain atleast 5 shares", PopupDialog.Instance.Description.text);
 		Assert.False(PopupDialog.Instance.Sections.gameObject.activeSelf);
+		Answer("No");
 
-		Investors.AddSharesBonus(400);
-		Game.AddCash(9e13, false);
-		Run(Step);
-		Assert.Equal(55, Investors.InvestorsGainedOnRestart);
-		SellShares("No");
+		RelaunchWith(Earned + ",\"InvestorData\":{\"CurrentInvestorTotal\":2000}}");
+		Click(Hud("Investors"));
+		SellShares();
 		Assert.StartsWith("You should wait until you gain at least 25%", PopupDialog.Instance.Description.text);
+		Answer("No");
 
-		Assert.Equal(400, Investors.CurrentInvestorTotal);
-		Assert.Equal(400, Investors.LifeTimeInvestorsEarned);
+		Assert.False(PopupDialog.Instance.gameObject.activeSelf);
+		Assert.Equal(2000, Investors.CurrentInvestorTotal);
 		Assert.Equal(0, Game.LifeTimeResets);
-		Assert.Equal(9e13 + 10, Game.CurrentCashTotal);
-
-		SellShares("Yes");
-		Assert.Equal(455, Investors.CurrentInvestorTotal);
-		Assert.Equal(1, Game.LifeTimeResets);
+		Assert.True(Game.CurrentCashTotal > 100);
 	}
 
 	[Fact]
-	public void UpgradesUnlockAtFourTimesThePriceAndABuyRaisesTheBonus()
+	public void AnUpgradeUnlocksAtFourTimesItsPriceAndItsPurchaseRaisesTheBonus()
 	{
-		OpenInvestors();
-		DCInvestorObjectController first = Cells[0];
-		Investors.AddSharesBonus(39);
-		Run(Step);
-		Assert.True(first.Locked.activeSelf);
-		Assert.False(first.Unlocked.activeSelf);
-		Assert.Equal("40", first.LockedCost.text);
-		Assert.Equal("investor01", first.IconImage.sprite.name);
-		Assert.False(first.PurchaseButton.interactable);
-		Press(first, "Buy");
-		Assert.False(Investors.RemoveInvestors(40));
+		RelaunchWith("{\"InvestorData\":{\"CurrentInvestorTotal\":39}}");
+		Click(Hud("Investors"));
+		Assert.True(Cells[0].Locked.activeSelf);
+		Assert.Equal("40", Cells[0].LockedCost.text);
+		Buy(Cells[0]);
 		Assert.Equal(39, Investors.CurrentInvestorTotal);
 
-		Investors.AddSharesBonus(1);
-		Run(Step);
-		Assert.False(first.Locked.activeSelf);
-		Assert.True(first.PurchaseButton.interactable);
-		Assert.False(Cells[1].PurchaseButton.interactable);
-		Press(first, "Buy");
+		RelaunchWith("{\"InvestorData\":{\"CurrentInvestorTotal\":40}}");
+		Click(Hud("Investors"));
+		Assert.False(Cells[0].Locked.activeSelf);
+		Buy(Cells[0]);
 
 		Assert.Equal(30, Investors.CurrentInvestorTotal);
 		Assert.Equal(SettingsManager.Instance.StartingInvestorBonus + 1, Investors.Bonus);
-		Assert.Contains("ReportShareShopPurchase 1", ClickerAnalytics.Instance.Events);
-		// PurchaseMade refreshes the open screen.
-		Assert.Equal("Current Mutants: 30", PopupManager.Instance.Get("Investors").GetComponent<DoomsdayScreenController>().MutationHeader.text);
-		Assert.Equal(new[] { "Investor04", "Investor02", "Investor03" }, Shown);
+		Assert.Equal("Current Mutants: 30", Doomsday.MutationHeader.text);
+		Assert.Equal("Investor04", Cells[0].ObjectId);
+		Assert.Equal("investor04", Cells[0].IconImage.sprite.name);
 	}
 
 	[Fact]
-	public void ACellWithNothingLeftHidesAndALoadShowsOnlyTheFirstUnbought()
+	public void ACellWithNothingLeftHidesAndTheBoughtUpgradesComeBackAfterARelaunch()
 	{
-		OpenInvestors();
-		Investors.AddSharesBonus(1000);
-		Run(Step);
-		Press(Cells[0], "Buy");
-		Run(Step);
-		Press(Cells[1], "Buy");
-		Assert.Equal(new[] { "Investor04", "Investor03" }, Shown);
-		Game.SaveData(false);
+		RelaunchWith("{\"InvestorData\":{\"CurrentInvestorTotal\":10000}}");
+		Click(Hud("Investors"));
+		Buy(Cells[0]);
+		Buy(Cells[0]);
+		Assert.False(Cells[0].gameObject.activeSelf);
 
-		Player.Reset();
-		Scene.Build();
-		Investors.cellAmountToShow = 1;
-		Run(Step);
-		Assert.Equal(940, Investors.CurrentInvestorTotal);
-		Assert.Equal(SettingsManager.Instance.StartingInvestorBonus + 3, Investors.Bonus);
-		Assert.Equal(new[] { true, true, false, false }, Investors.listController.ListItems.Select(item => item.IsPurchased));
-		Assert.Equal(new[] { "Investor03", "Investor04", null }, Cells.Select(cell => cell.ObjectId));
-		Assert.Equal(new[] { "Investor03" }, Shown);
-		Assert.Equal("investor03", Cells[0].IconImage.sprite.name);
+		Run(Game.SaveInterval);
+		Relaunch();
+		Assert.Equal(10000 - 10 - 1000, Investors.CurrentInvestorTotal);
+		Assert.Equal(SettingsManager.Instance.StartingInvestorBonus + 1 + 5, Investors.Bonus);
+		Assert.Equal(new[] { "Investor02", "Investor03", null }, Cells.Select(cell => cell.ObjectId));
 	}
 }

@@ -1,6 +1,10 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using Facebook.MiniJSON;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class OddballTests : SceneTest
@@ -17,135 +21,102 @@ public class OddballTests : SceneTest
 
 	private static Oddball Named(string key)
 	{
-		return Manager.Oddballs.Find(o => o.Key == key);
+		return Manager.Oddballs.Single(o => o.Key == key);
 	}
 
-	private static void OnlyPrize(string proportion)
+	private static SpriteRenderer Node(CharacterBuilder rig, string name)
 	{
-		List<object> rows = new List<object>();
-		foreach (string name in new[] { "DuplicateOddballCoinProportion", "DuplicateOddballMutantProportion", "DuplicateOddballGoldProportion" })
-		{
-			rows.Add(new Dictionary<string, object> { { "Setting", name }, { "Value", name == proportion ? 1 : 0 } });
-		}
-		Manager.SetupOddballSettings(rows);
+		return rig.Nodes.Single(n => n.name == name).GetComponent<SpriteRenderer>();
+	}
+
+	private static double[] Wallet()
+	{
+		return new[] { Game.CurrentCashTotal, InvestorManager.Instance.CurrentInvestorTotal, Game.CurrentGoldTotal };
 	}
 
 	[Fact]
-	public void AnOwnedOddballShowsInItsPurchasedRoomAndRaisesItsIncome()
+	public void APurchasedRoomShowsItsOddballsRigAndItsPerkRaisesTheRoomsIncome()
 	{
-		LevelupObjectController room = Room(0);
-		room.IsPurchased = true;
-		Run(0.2f);
-		double income = room.IncomePerSecond;
-		Assert.Null(room.GetComponentInChildren<CharacterBuilder>());
+		CharacterBuilder rig = Room(0).GetComponentInChildren<CharacterBuilder>();
+		Assert.Equal("OddballRig(Clone)", rig.name);
+		Assert.Equal("Gerald_head", Node(rig, "Head").sprite.name);
+		Assert.Equal("Gerald_body", Node(rig, "Body").sprite.name);
+		Assert.False(Node(rig, "Hat").gameObject.activeSelf);
+		Assert.Equal(100, Node(rig, "Head").sortingOrder);
+		Run(1f);
+		Animation animation = rig.GetComponent<Animation>();
+		Assert.True(animation.isPlaying);
+		Assert.NotNull(animation.GetClip("Gerald_idle"));
 
-		Manager.AddOddball(Named("Gerald"));
-		CharacterBuilder rig = room.GetComponentInChildren<CharacterBuilder>();
-		Assert.Equal("Gerald_head", rig.Nodes[0].GetComponent<SpriteRenderer>().sprite.name);
-		Assert.False(rig.Nodes[2].gameObject.activeSelf);
-		Run(2f);
-		Assert.True(rig.GetComponent<Animation>().isPlaying);
-		Assert.NotNull(rig.GetComponent<Animation>().GetClip("Gerald_idle"));
-		Assert.Equal(income * 1.1, room.IncomePerSecond, 6);
-		Assert.Equal(Room(1).BaseIncomePerSecond, Room(1).IncomePerSecond);
-
-		room.IsPurchased = false;
-		Run(0.2f);
-		Assert.Null(room.GetComponentInChildren<CharacterBuilder>());
-		Assert.Equal(income, room.IncomePerSecond);
-		room.IsPurchased = true;
-		Run(0.2f);
-		Assert.NotNull(room.GetComponentInChildren<CharacterBuilder>());
+		Assert.Equal("11.00", Room(0).IncomeText.text);
+		Assert.Null(Room(1).GetComponentInChildren<CharacterBuilder>());
+		Assert.Equal("20.00", Room(1).IncomeText.text);
 	}
 
 	[Fact]
-	public void TheDrawTakesOnlyOddballsWithDataFromPurchasedCasinosByTheirProportions()
+	public void TheDrawTakesOnlyValidOddballsOfPurchasedCasinosByTheirProportions()
 	{
 		Assert.Equal(new[] { "Gerald", "Mabel", "Spike", "Oddball3" }, Manager.Oddballs.Select(o => o.Key));
-		Assert.Null(Manager.GetRandomOddball());
-
-		Room(1).IsPurchased = true;
-		List<string> draws = Enumerable.Range(0, 200).Select(i => Manager.GetRandomOddball().Key).ToList();
+		List<string> draws = Enumerable.Range(0, 400).Select(i => Manager.GetRandomOddball().Key).ToList();
 		Assert.Equal(new[] { "Gerald", "Mabel" }, draws.Distinct().OrderBy(k => k));
-		Assert.True(draws.Count(k => k == "Gerald") > draws.Count(k => k == "Mabel"));
-
-		Room(3).IsPurchased = true;
-		draws = Enumerable.Range(0, 200).Select(i => Manager.GetRandomOddball().Key).ToList();
-		Assert.Contains("Spike", draws);
-		Assert.DoesNotContain("Oddball3", draws);
+		Assert.InRange(draws.Count(k => k == "Gerald"), 220, 280);
 	}
 
 	[Fact]
-	public void ADuplicatesRewardWaitsAndIsPaidOnce()
+	public void ADuplicatesRewardWaitsAndIsPaidOnceOnCommit()
 	{
-		int told = 0;
-		Manager.OnOddballAdded += o => told++;
-		Manager.AddOddball(Named("Mabel"));
-		Manager.AddOddball(Named("Mabel"));
+		Manager.AddOddball(Named("Gerald"));
+		Manager.AddOddball(Named("Gerald"));
 		int owned, total;
 		Manager.GetUniqueOddballCount(out owned, out total);
-		Assert.Equal(new[] { 2, 1, 3 }, new[] { told, owned, total });
+		Assert.Equal(new[] { 2, 1, 3 }, new[] { Named("Gerald").NumOwned, owned, total });
 
-		OnlyPrize("DuplicateOddballGoldProportion");
+		double[] before = Wallet();
+		double[] rewards = { LevelUpObjectManager.Instance.TotalValuePerSecondForAllGames() * 15, 1, 10 };
 		Manager.GenerateOddballDuplicateReward();
-		Assert.Equal(10, Manager.PendingGoldReward);
-		Assert.Equal(0, Game.CurrentGoldTotal);
+		Assert.Equal(before, Wallet());
 		Manager.CommitPendingRewards();
 		Manager.CommitPendingRewards();
-		Assert.Equal(10, Game.CurrentGoldTotal);
-		Assert.Equal(0, Manager.PendingGoldReward);
-
-		OnlyPrize("DuplicateOddballMutantProportion");
-		Manager.GenerateOddballDuplicateReward();
-		Manager.CommitPendingRewards();
-		Assert.Equal(1, InvestorManager.Instance.CurrentInvestorTotal);
-
-		Room(0).IsPurchased = true;
-		OnlyPrize("DuplicateOddballCoinProportion");
-		Manager.GenerateOddballDuplicateReward();
-		Assert.Equal(15 * Room(0).IncomePerSecond, Manager.PendingCoinReward, 6);
-		Assert.True(Manager.PendingCoinReward > 0);
-		Manager.CommitPendingRewards();
-		Assert.Equal(15 * Room(0).IncomePerSecond, Game.CurrentCashTotal, 6);
+		double[] gains = Wallet().Select((value, k) => value - before[k]).ToArray();
+		int kind = Array.FindIndex(gains, gain => gain > 0);
+		Assert.Single(gains, gain => gain > 0);
+		Assert.Equal(rewards[kind], gains[kind], 4);
 	}
 
 	[Fact]
-	public void CountsSpinsAndPendingRewardsAreSavedByKeyAndLoadingPaysTheRewards()
+	public void CountsAndSpinsAreSavedByKeyAndALoadPaysThePendingRewardsOnce()
 	{
-		Manager.AddOddball(Named("Spike"));
-		Manager.AddOddball(Named("Spike"));
-		TutorialManager.Instance.StartTutorial(Tutorial.TutorialType.Presents);
-		TutorialManager.Instance.StartTutorial(Tutorial.TutorialType.UnlockSpace);
-		TutorialManager.Instance.StopTutorial(Tutorial.TutorialType.UnlockSpace);
-		Assert.Equal(1, Manager.NumFreeSpins);
-		OnlyPrize("DuplicateOddballGoldProportion");
-		Manager.GenerateOddballDuplicateReward();
-		Assert.Equal(new[] { "Gerald", "Mabel", "Spike" }, ((Dictionary<string, object>)Manager.ToDictionary()["OddballsOwned"]).Keys.OrderBy(k => k));
-		Game.SaveData(false);
-		Rebuild();
-
-		Assert.Equal(new[] { 0, 0, 2, 0 }, Manager.Oddballs.Select(o => o.NumOwned));
-		Assert.Equal(1, Manager.NumFreeSpins);
-		Assert.Equal(10, Game.CurrentGoldTotal);
-		Assert.Equal(0, Manager.PendingGoldReward);
-		Manager.UseFreeSpin();
-		Manager.UseFreeSpin();
-		Assert.Equal(0, Manager.NumFreeSpins);
-
-		Manager.FromDictionary(new Dictionary<string, object> { { "OddballsOwned", new Dictionary<string, object> { { "Mabel", 3L } } } });
+		RelaunchWith("{\"OddballData\":{\"OddballsOwned\":{\"Spike\":2,\"Mabel\":3},\"NumFreeSpins\":2,\"PendingGoldReward\":10}}");
 		Assert.Equal(new[] { 0, 3, 2, 0 }, Manager.Oddballs.Select(o => o.NumOwned));
 		Assert.Equal(10, Game.CurrentGoldTotal);
+		Manager.AddOddball(Named("Gerald"));
+		for (int i = 0; i < 3; ++i)
+		{
+			Manager.UseFreeSpin();
+		}
+		Assert.Equal(0, Manager.NumFreeSpins);
+
+		FairiePresent present = Room(0).GetComponent<Room>().Sector.PresentLocator.GetComponentInChildren<FairiePresent>();
+		Run(present.TimeToSpawn + Step);
+		Click(present.GetComponent<Button>());
+		Run(Game.SaveInterval);
+		Dictionary<string, object> saved = (Dictionary<string, object>)((Dictionary<string, object>)Json.Deserialize(File.ReadAllText(ProfilePath)))["OddballData"];
+		Assert.Equal(new[] { "Gerald", "Mabel", "Spike" }, ((Dictionary<string, object>)saved["OddballsOwned"]).Keys.OrderBy(k => k));
+
+		Relaunch();
+		Assert.Equal(new[] { 1, 3, 2, 0 }, Manager.Oddballs.Select(o => o.NumOwned));
+		Assert.Equal(0, Manager.NumFreeSpins);
+		Assert.Equal(10, Game.CurrentGoldTotal);
 	}
 
 	[Fact]
-	public void TheCharacterPoolFindsDefinitionsByLocatorAndByEnvironment()
+	public void TheCharacterPoolFindsDefinitionsByLocatorNameAndByEnvironment()
 	{
 		CharacterPool pool = CharacterPool.Instance;
 		pool.Initialise();
 		pool.Initialise();
-
 		Assert.Equal("env01_room02_locator01", pool.GetResource(0, 1, 1).CharacterDefinition.name);
-		Assert.Equal(1, pool.GetResource(1, 0, 1).CharacterDefinition.Environment);
+		Assert.Equal("env02_room01_locator01", pool.GetResource(1, 0, 1).CharacterDefinition.name);
 		Assert.Null(pool.GetResource(0, 2, 1));
 		Assert.Equal(new[] { "env01_room01_locator01", "env01_room02_locator01" }, pool.GetResource(0).Select(v => v.CharacterDefinition.name));
 		Assert.Empty(pool.GetResource(5));

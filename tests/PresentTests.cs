@@ -1,216 +1,188 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
+using System.Globalization;
 using ClickerGame;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using Object = UnityEngine.Object;
 
 public class PresentTests : SceneTest
 {
-	private static LevelupObjectController Level(int index)
+	private const string AfterDoomsday = "{\"LifeTimeResets\":1";
+
+	private static Sector SectorOf(int room)
 	{
-		return LevelUpObjectManager.Instance.Controllers[index];
+		return LevelUpObjectManager.Instance.Controllers[room].GetComponent<Room>().Sector;
 	}
 
-	private static Sector Sector0
+	private static FairiePresent Present
 	{
-		get { return Level(0).GetComponent<Room>().Sector; }
-	}
-
-	private static void Complete(Tutorial.TutorialType type)
-	{
-		TutorialManager.Instance.StartTutorial(type);
-		TutorialManager.Instance.StopTutorial(type);
-	}
-
-	private static void Data(params object[] rows)
-	{
-		List<object> list = new List<object>();
-		for (int i = 0; i < rows.Length; i += 2)
-		{
-			list.Add(new Dictionary<string, object> { { "Fairie", rows[i] }, { "Value", rows[i + 1] } });
-		}
-		FairieManager.Instance.LoadFromParse(list);
-	}
-
-	private static FairiePresent[] Presents(Sector sector)
-	{
-		return sector.PresentLocator.GetComponentsInChildren<FairiePresent>();
-	}
-
-	private static void TapNext()
-	{
-		FairiePresent present = Presents(Sector0).Single();
-		Run(present.TimeToSpawn + Step);
-		present.OnTapPrize();
-		Run(0.6f);
-	}
-
-	private static void Nuf()
-	{
-		for (int i = 0; i < 6; ++i)
-		{
-			FairieManager.Instance.CreatePresentForNUF();
-		}
+		get { return SectorOf(0).PresentLocator.GetComponentInChildren<FairiePresent>(); }
 	}
 
 	private static IVIPresent Drone
 	{
-		get { return Object.FindObjectOfType<IVIPresent>(); }
+		get { return SectorOf(0).IviLocator.GetComponentInChildren<IVIPresent>(); }
 	}
 
-	[Fact]
-	public void ATappedPresentPaysCash()
+	private static AdvertisingManager Ads
 	{
-		Complete(Tutorial.TutorialType.Presents);
-		Level(0).IsPurchased = true;
-		Run(Step);
-		FairiePresent present = Presents(Sector0).Single();
-		Assert.False(present.Visuals.activeSelf);
-
-		Run(present.TimeToSpawn + 1f);
-		Assert.True(present.Visuals.activeSelf);
-		Assert.NotEqual(0f, ((RectTransform)present.transform).anchorMin.x);
-
-		present.OnTapPrize();
-		double cash = Game.CurrentCashTotal;
-		Assert.Equal(LevelUpObjectManager.Instance.TotalValuePerSecondForAllGames() * 0.1, cash, 5);
-		Assert.True(SoundManager.Instance.IsPlaying(ClickerSound.critterKill));
-		Assert.Equal(1, Achievements.AchievementManager.Instance.CreaturesSquashed);
-		Assert.True(TutorialManager.Instance.IsInProgress(Tutorial.TutorialType.Presents2));
-		Text text = Sector0.PresentParticlesContainer.GetComponentInChildren<Text>();
-		Assert.Equal("+ 1", text.text);
-		Assert.True(text.rectTransform.position.x - text.rectTransform.sizeDelta.x / 2 >= 0f);
-		Run(0.6f);
-		Assert.True(present == null);
-
-		Run(Game.SaveInterval);
-		Rebuild();
-		Assert.Equal(cash, Game.CurrentCashTotal, 5);
+		get { return AdvertisingManager.Instance; }
 	}
 
-	[Fact]
-	public void ThePrizeDrawHoldsOnlyWhatIsUnlocked()
+	private static Popup DronePopup
 	{
-		Data("CashPrizePercent", 0, "SharePrizePercent", 1, "GoldPrizePercent", 1, "GoldGranted", 3);
-		Complete(Tutorial.TutorialType.Presents);
-		Level(0).IsPurchased = true;
-		Run(Step);
-		Complete(Tutorial.TutorialType.DoomsdayIntro);
-		TapNext();
-		Assert.True(Game.CurrentCashTotal > 0);
-
-		Complete(Tutorial.TutorialType.UnlockSpace);
-		Data("GoldPrizePercent", 0);
-		TapNext();
-		Assert.Equal(1, Game.CurrentGoldTotal);
-		Assert.True(Game.HasFreeFairyGold);
-		Assert.True(TutorialManager.Instance.IsInProgress(Tutorial.TutorialType.UnlockShop));
-		Assert.Equal(0, InvestorManager.Instance.CurrentInvestorTotal);
-
-		Data("SharePrizePercent", 0, "GoldPrizePercent", 1);
-		TapNext();
-		Assert.Equal(1, InvestorManager.Instance.CurrentInvestorTotal);
-		TapNext();
-		Assert.Equal(4, Game.CurrentGoldTotal);
+		get { return IviPopup.Instance.Popup; }
 	}
 
-	[Fact]
-	public void EachSectorHoldsAtMostItsCapUntilPresentsDie()
+	private static string LastParticleText
 	{
-		Complete(Tutorial.TutorialType.Presents);
-		for (int i = 0; i < 6; ++i)
+		get
 		{
-			Level(i).IsPurchased = true;
+			Transform particles = SectorOf(0).PresentParticlesContainer;
+			return particles.GetChild(particles.childCount - 1).GetComponentInChildren<Text>().text;
 		}
-		Run(Step);
-		Assert.Equal(2, Presents(Sector0).Length + Presents(Level(5).GetComponent<Room>().Sector).Length);
+	}
 
-		Nuf();
-		Assert.Equal(5, Presents(Sector0).Length);
-		Run(Step);
-		FairiePresent nuf = Presents(Sector0).Last();
-		Assert.Same(Level(0), nuf.ObjectForPrize);
-		Assert.True(nuf.Visuals.activeSelf);
+	/// <summary>
+	/// Waits for the present to show, taps it, and waits for its death clip to end.
+	/// </summary>
+	private static void TapPresent()
+	{
+		FairiePresent present = Present;
+		Run(present.TimeToSpawn + Step);
+		Click(present.GetComponent<Button>());
+		Run(0.5f);
+	}
 
-		Run(11f);
-		Assert.True(nuf == null);
-		Nuf();
-		Assert.Equal(5, Presents(Sector0).Length);
+	/// <summary>
+	/// After a doomsday with a video cached by the first present's check: the present after it is
+	/// the drone.
+	/// </summary>
+	private static IVIPresent ArrivingDrone()
+	{
+		RelaunchWith(AfterDoomsday + ",\"HasFreeFairyGold\":true}");
+		TapPresent();
+		return Drone;
 	}
 
 	[Fact]
-	public void TheDroneComesOnlyWhenEveryConditionHolds()
+	public void APresentShowsAfterItsTimerWalksAndATapPaysATenthOfTheIncomePerSecond()
 	{
-		Complete(Tutorial.TutorialType.Presents);
-		Level(0).IsPurchased = true;
-		Game.LifeTimeResets = 1;
-		Application.internetReachability = NetworkReachability.NotReachable;
-		Run(Step);
-		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		AdBoostManager.Instance.SetExtraMultiplier(2, 1000f);
-		TapNext();
-		AdBoostManager.Instance.SetExtraMultiplier(1, 0f);
-		Game.LifeTimeResets = 0;
-		TapNext();
-		Game.LifeTimeResets = 1;
-		Game.IVIDroneNextSeen = DateTime.Now.AddHours(1);
-		TapNext();
+		FairiePresent present = Present;
+		Assert.Equal(0, SectorOf(3).PresentLocator.childCount);
+		Assert.False(present.Visuals.activeSelf);
+		Run(present.TimeToSpawn + Step);
+		Assert.True(present.Visuals.activeSelf);
+		Assert.True(((RectTransform)present.transform).anchorMin.x > 0f);
 
-		Game.IVIDroneNextSeen = DateTime.Now;
-		TapNext();
-		Assert.True(Drone == null);
-		Assert.True(AdvertisingManager.Instance.VideoAvailable);
-		TapNext();
+		double cash = Game.CurrentCashTotal;
+		double income = LevelUpObjectManager.Instance.TotalValuePerSecondForAllGames();
+		Click(present.GetComponent<Button>());
+		Assert.Equal(cash + income * (0.1 + Step), Game.CurrentCashTotal, 6);
+		Assert.Equal("+ 1.10", LastParticleText);
+		Assert.True(Playing(ClickerSound.critterKill));
+		Run(0.5f);
+		Assert.True(present == null);
+		Assert.NotNull(Present);
+	}
+
+	[Fact]
+	public void AnUntappedPresentDiesAfterTheClickTimeAndAnotherComes()
+	{
+		FairiePresent present = Present;
+		Button button = present.GetComponent<Button>();
+		Run(present.TimeToSpawn + 10f - 2 * Step);
+		Assert.True(button.interactable);
+		Run(3 * Step);
+		Assert.False(button.interactable);
+		Run(0.5f);
+		Assert.True(present == null);
+		Assert.False(Present.Visuals.activeSelf);
+		Assert.Equal(0, SectorOf(0).PresentParticlesContainer.childCount);
+	}
+
+	[Fact]
+	public void AfterADoomsdayTheFirstTapGivesOneGoldThenSharesJoinTheDraw()
+	{
+		string later = DateTime.Now.AddHours(1).ToString("o", CultureInfo.InvariantCulture);
+		RelaunchWith(AfterDoomsday + ",\"IVIDroneNextSeen\":\"" + later + "\"}");
+		TapPresent();
+		Assert.Equal(1, Game.CurrentGoldTotal);
+		Assert.Equal("+ 1 Gold", LastParticleText);
+		Assert.True(TutorialManager.Instance.IsInProgress(Tutorial.TutorialType.UnlockShop));
+
+		for (int i = 0; i < 20 && InvestorManager.Instance.CurrentInvestorTotal == 0; ++i)
+		{
+			TapPresent();
+		}
+		Assert.Equal(1, InvestorManager.Instance.CurrentInvestorTotal);
+		Assert.Equal("+ 1", LastParticleText);
+		Assert.Equal(1, Game.CurrentGoldTotal);
+	}
+
+	[Fact]
+	public void TheDroneComesAfterADoomsdayOnceAVideoIsCachedAndNotBeforeItsCooldown()
+	{
+		Assert.NotNull(Present);
+		Assert.False(Ads.VideoAvailable);
+
+		string later = DateTime.Now.AddHours(1).ToString("o", CultureInfo.InvariantCulture);
+		RelaunchWith(AfterDoomsday + ",\"IVIDroneNextSeen\":\"" + later + "\"}");
+		Assert.NotNull(Present);
+		Assert.False(Ads.VideoAvailable);
+
+		RelaunchWith(AfterDoomsday + "}");
+		Assert.NotNull(Present);
+		Assert.True(Ads.VideoAvailable);
+		TapPresent();
+		Assert.Null(Present);
 		Assert.True(Drone.Visuals.activeSelf);
-		Rebuild();
+		Assert.True(Playing(ClickerSound.droneFlying));
+
+		Relaunch();
 		Assert.True(Game.IVIDroneNextSeen > DateTime.Now.AddHours(3.9));
+		Assert.False(Ads.VideoAvailable);
 	}
 
 	[Fact]
-	public void AWatchedVideoExplodesTheDroneElseItLeaves()
+	public void AWatchedVideoGivesTheDroneBoostForItsDurationAndExplodesTheDrone()
 	{
-		Data("IVIDroneMultiplierValue", 5, "IVIDroneMultiplierDurationSeconds", 20);
-		Complete(Tutorial.TutorialType.Presents);
-		Level(0).IsPurchased = true;
-		Game.LifeTimeResets = 1;
-		AdvertisingManager.Instance.CacheVideo();
-		Run(Step);
-		IVIPresent drone = Drone;
-		Popup popup = IviPopup.Instance.Popup;
-		Button[] buttons = popup.GetComponentsInChildren<Button>(true);
-
-		drone.OnTapPrize();
-		Assert.True(popup.IsOpen);
-		buttons.Single(b => b.name == "Close").onClick.Invoke();
-		Assert.False(popup.IsOpen);
-		Run(14f);
+		IVIPresent drone = ArrivingDrone();
+		Click(drone.GetComponent<Button>());
+		Assert.True(DronePopup.IsOpen);
+		Click(ButtonOf(DronePopup, "Watch"));
+		Assert.False(DronePopup.IsOpen);
+		Run(Ads.VideoLength);
+		Assert.Equal(15, AdBoostManager.Instance.ExtraMultiplier);
+		Assert.True(Playing(ClickerSound.droneExplode));
+		Assert.False(Playing(ClickerSound.droneFlying));
+		Run(0.5f);
 		Assert.True(drone == null);
-		Assert.False(SoundManager.Instance.IsPlaying(ClickerSound.droneFlying));
+		Assert.Equal("UltraMega SuperCharger!", LastParticleText);
 
-		Game.IVIDroneNextSeen = DateTime.Now;
-		TapNext();
-		drone = Drone;
-		drone.OnTapPrize();
-		buttons.Single(b => b.name == "Watch").onClick.Invoke();
-		Run(AdvertisingManager.Instance.VideoLength + 2 * Step);
-		Assert.Equal(5, AdBoostManager.Instance.ExtraMultiplier);
-		Assert.True(SoundManager.Instance.IsPlaying(ClickerSound.droneExplode));
-		drone.EnableDeathParticles();
-		Assert.Equal("UltraMega SuperCharger!", Sector0.PresentParticlesContainer.GetComponentsInChildren<Text>().Last().text);
-		Run(0.6f);
-		Assert.True(drone == null);
-		Run(20f);
+		Click(Hud("AdBoost"));
+		Assert.Equal("Supercharger running!", PopupManager.Instance.Get("AdBoost").GetComponent<AdBoostController>().NoVideoText.text);
+		Run(60f);
 		Assert.Equal(1, AdBoostManager.Instance.ExtraMultiplier);
+	}
 
-		Game.IVIDroneNextSeen = DateTime.Now;
-		AdvertisingManager.Instance.CacheVideo();
-		TapNext();
-		drone = Drone;
-		AdvertisingManager.Instance.ShowVideo(null);
-		Run(14f);
+	[Fact]
+	public void CloseOrAVideoNotWatchedSendsTheDroneAway()
+	{
+		IVIPresent drone = ArrivingDrone();
+		Click(drone.GetComponent<Button>());
+		Click(ButtonOf(DronePopup, "Close"));
+		Assert.False(DronePopup.IsOpen);
+		Run(6f);
 		Assert.True(drone == null);
+		Assert.False(Playing(ClickerSound.droneFlying));
+
+		drone = ArrivingDrone();
+		Ads.WatchToEnd = false;
+		Click(drone.GetComponent<Button>());
+		Click(ButtonOf(DronePopup, "Watch"));
+		Run(6f);
+		Assert.True(drone == null);
+		Assert.Equal(1, AdBoostManager.Instance.ExtraMultiplier);
 	}
 }

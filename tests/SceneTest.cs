@@ -1,10 +1,14 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 /// <summary>
 /// Each test starts from an empty scene with no saved profile, builds the game's scene the way the
-/// start does and runs its first frame (the game loads its data there).
+/// start does and runs its first frame (the game loads its data there). The player acts through
+/// clicks and touches only.
 /// </summary>
 public abstract class SceneTest : IDisposable
 {
@@ -28,7 +32,7 @@ public abstract class SceneTest : IDisposable
 		get { return Path.Combine(Application.persistentDataPath, "profile.json"); }
 	}
 
-	protected static void DeleteProfile()
+	private static void DeleteProfile()
 	{
 		if (File.Exists(ProfilePath))
 		{
@@ -36,16 +40,28 @@ public abstract class SceneTest : IDisposable
 		}
 	}
 
-	protected static void Build()
+	private static void Build()
 	{
 		Scene.Build();
 		Player.Frame(Step);
 	}
 
-	protected static void Rebuild()
+	/// <summary>
+	/// Quits and starts the game again, as a returning player (the profile stays).
+	/// </summary>
+	protected static void Relaunch()
 	{
 		Player.Reset();
 		Build();
+	}
+
+	/// <summary>
+	/// Starts the game again from a saved profile (JSON text).
+	/// </summary>
+	protected static void RelaunchWith(string profile)
+	{
+		File.WriteAllText(ProfilePath, profile);
+		Relaunch();
 	}
 
 	protected static void Run(float seconds)
@@ -54,6 +70,43 @@ public abstract class SceneTest : IDisposable
 		{
 			Player.Frame(Step);
 		}
+	}
+
+	/// <summary>
+	/// The player's click on a button or a toggle, followed by a frame.
+	/// </summary>
+	protected static void Click(Selectable target)
+	{
+		if (target is Toggle toggle)
+		{
+			toggle.OnPointerClick(new PointerEventData(EventSystem.current));
+		}
+		else
+		{
+			((Button)target).OnPointerClick(new PointerEventData(EventSystem.current));
+		}
+		Player.Frame(Step);
+	}
+
+	/// <summary>
+	/// The button of that name under the object, hidden ones included.
+	/// </summary>
+	protected static Button ButtonOf(Component parent, string name)
+	{
+		return parent.GetComponentsInChildren<Button>(true).Single(button => button.name == name);
+	}
+
+	/// <summary>
+	/// The HUD toggle that opens the popup of that name.
+	/// </summary>
+	protected static Toggle Hud(string popup)
+	{
+		return Game._clickerUIController.Buttons.Single(launcher => launcher.PopupName == popup).Button;
+	}
+
+	protected static bool Playing(ClickerSound sound)
+	{
+		return SoundManager.Instance.GetComponentsInChildren<AudioSource>().Any(source => source.isPlaying && source.clip.name == sound.ToString());
 	}
 
 	public void Dispose()

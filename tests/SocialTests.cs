@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Facebook.Unity;
 using MelriLor.PCubed;
+using MelriLor.PCubed.AppIntegration;
 using MelriLor.PCubed.Services;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,14 +11,21 @@ using Xunit;
 
 public class SocialTests : SceneTest
 {
+	public SocialTests()
+	{
+		FB.DeviceAccountId = "fb-me";
+		FB.Friends = new List<string>();
+		FB.AppRequests = new List<IAppRequestResult>();
+	}
+
 	private static PCubedServer Server
 	{
 		get { return TIRPCubedManager.Instance.PCubedManager.Server; }
 	}
 
-	private static OddballSocialManager Social
+	private static UserService Users
 	{
-		get { return OddballManager.Instance.GetComponent<OddballSocialManager>(); }
+		get { return TIRPCubedManager.Instance.PCubedManager.GetService<UserService>(); }
 	}
 
 	private static TanksController Tanks
@@ -25,7 +33,7 @@ public class SocialTests : SceneTest
 		get { return PopupManager.Instance.Get("Tanks").GetComponent<TanksController>(); }
 	}
 
-	private static void Friend(User me, string facebookId, int resets)
+	private static User Friend(User me, string facebookId, int resets)
 	{
 		User friend = Server.AddUser(facebookId);
 		Server.AddFriendship(me, friend);
@@ -33,6 +41,13 @@ public class SocialTests : SceneTest
 		{
 			Server.SetState(friend, "{\"resets\":\"" + resets + "\",\"investors\":\"" + resets * 20 + "\"}");
 		}
+		return friend;
+	}
+
+	private static void ConnectNow()
+	{
+		Click(Hud("Tanks"));
+		Click(Tanks.ConnectNowButton.GetComponent<Button>());
 	}
 
 	/// <summary>
@@ -50,137 +65,127 @@ public class SocialTests : SceneTest
 	}
 
 	[Fact]
-	public void ConnectingPutsThePlayingFriendsOnTheTanksAndInvitesOthers()
+	public void ConnectingPutsTheFriendsWhoPlayOnTheTanksAndTheAddButtonInvites()
 	{
-		FB.DeviceAccountId = "fb-me";
-		FB.Friends = new List<string> { "fb-ann", "fb-bob", "fb-cy" };
-		FB.AppRequests = new List<IAppRequestResult>();
 		User me = Server.AddUser("fb-me");
 		Friend(me, "fb-ann", 2);
 		Friend(me, "fb-bob", 5);
-		Game._clickerUIController.Buttons[4].Button.isOn = true;
-		Run(0.5f);
-
-		Tanks.ConnectNowButton.GetComponent<Button>().onClick.Invoke();
+		FB.Friends = Enumerable.Range(0, 30).Select(i => "fb-" + i).ToList();
+		ConnectNow();
 
 		Assert.False(Tanks.ConnectNowButton.activeSelf);
 		Assert.Equal("FF+--", TankSlots());
-
-		Social.NumOfFriendsInvite = 2;
-		Tanks.Addbuttons[2].GetComponent<Button>().onClick.Invoke();
-		Assert.Equal(new[] { "fb-ann", "fb-bob" }, FB.AppRequests.Single().To);
-	}
-
-	private class ForgedLogin : ILoginResult
-	{
-		public AccessToken AccessToken { get { return new AccessToken("forged", "fb-me"); } }
-		public string Error { get; }
-		public IDictionary<string, object> ResultDictionary { get; }
-		public string RawResult { get; }
-		public bool Cancelled { get; }
+		Click(Tanks.Addbuttons[2].GetComponent<Button>());
+		int invited = OddballManager.Instance.GetComponent<OddballSocialManager>().NumOfFriendsInvite;
+		Assert.Equal(FB.Friends.Take(invited), FB.AppRequests.Single().To);
 	}
 
 	[Fact]
-	public void AFailedFacebookOrPCubedLoginShowsTheErrorMessage()
+	public void AnOutdatedAppIsRefusedWithTheForcedUpgradeDialogWhoseButtonOpensTheStore()
 	{
+		Server.MinimumAppVersion = new Version(1000, 0);
+		ConnectNow();
+
+		ForceUpgradeDialog dialog = Users.UpgradeDialog;
+		Assert.Equal(new[] { "Upgrade Required", "You must upgrade this app to a new version.", "Proceed" }, new[] { dialog.Title, dialog.Body, dialog.Button });
+		Assert.Null(Users.CurrentUser);
+		Assert.True(PopupManager.Instance.Get("Message").IsOpen);
+		Assert.True(Tanks.ConnectNowButton.activeSelf);
+		dialog.Press();
+		Assert.Equal(new[] { TIRForcedUpgradeHandler.ForceUpgradeLink }, Application.OpenedURLs);
+	}
+
+	[Fact]
+	public void AFailedFacebookLoginShowsTheErrorMessageAndKeepsConnectNow()
+	{
+		FB.DeviceAccountId = null;
+		ConnectNow();
+
 		Popup popup = PopupManager.Instance.Get("Message");
 		MessagePopup message = popup.GetComponent<MessagePopup>();
-		FB.DeviceAccountId = null;
-
-		Tanks.OnFBConnectClicked();
 		Assert.True(popup.IsOpen);
 		Assert.Equal("Connection Error", message.Title.text);
 		Assert.Equal("Could not connect to Facebook. Please try again.", message.Message.text);
-
-		popup.ClosePopup();
-		Social.LoggedIn(new ForgedLogin());
-		Assert.True(popup.IsOpen);
+		Assert.Null(Users.CurrentUser);
 		Assert.True(Tanks.ConnectNowButton.activeSelf);
+		Click(ButtonOf(popup, "Ok"));
+		Assert.False(popup.gameObject.activeSelf);
 	}
 
 	[Fact]
-	public void APlayerLoggedInAtStartSeesOnlyFriendsWhoPlayWithFacebook()
+	public void ThePanelLogsTheDeviceInThenAKnownFacebookAccountSwitchesToItsUserAndItsFriendsWhoPlay()
 	{
-		Player.Reset();
-		Scene.Build();
-		FB.DeviceAccountId = "fb-me";
+		Assert.Equal(new[] { "Connected to PCubed: No" }, GUILayout.Labels);
+		GUILayout.Click("Login to PCubed");
+		Run(0.2f);
+		User device = Users.CurrentUser;
+		Assert.Equal(new[] { "Connected to PCubed: Yes", "Current User ID: " + device.PCubedID }, GUILayout.Labels);
+		GUILayout.Click("Register for Push Notes");
+		Player.Frame(Step);
+		Assert.Equal(new[] { SystemInfo.deviceUniqueIdentifier }, Server.PushRegistrations);
+
 		User me = Server.AddUser("fb-me");
 		Server.AddFriendship(me, me);
 		Server.SetState(me, "{\"resets\":\"9\",\"investors\":\"9\"}");
 		Friend(me, "fb-ann", 2);
 		Friend(me, null, 3);
 		Friend(me, "fb-dan", 0);
-		string token = null;
-		FB.LogInWithReadPermissions(null, result => token = result.AccessToken.TokenString);
-		TIRPCubedManager.Instance.LoginToPCubedWithFacebook(null, token);
 		Dictionary<string, OddballSocialManager.FacebookFriend> loaded = null;
-		Social.OnFriendDataLoaded += friends => loaded = friends;
-		Player.Frame(Step);
+		OddballManager.Instance.GetComponent<OddballSocialManager>().OnFriendDataLoaded += friends => loaded = friends;
+		ConnectNow();
 
+		Assert.Equal("Current User ID: " + me.PCubedID, GUILayout.Labels[1]);
 		Assert.Equal(new[] { "fb-ann" }, loaded.Keys);
 		Assert.Equal(new[] { 2.0, 40 }, new[] { loaded["fb-ann"].doomsday, loaded["fb-ann"].mutants });
-		Assert.False(Tanks.ConnectNowButton.activeSelf);
-		Game._clickerUIController.Buttons[4].Button.isOn = true;
-		Run(0.5f);
 		Assert.Equal("F+---", TankSlots());
 	}
 
 	[Fact]
-	public void ThePanelLogsInAndRegistersAndADoomsdayPublishesTheState()
+	public void SixFriendsWhoPlayFillTheFiveTanks()
 	{
-		Player.Frame(Step);
-		Assert.Equal(new[] { "Connected to PCubed: No" }, GUILayout.Labels);
-
-		GUILayout.Click("Login to PCubed");
-		Run(0.3f);
-		PCubedManager pcubed = TIRPCubedManager.Instance.PCubedManager;
-		User user = pcubed.GetService<UserService>().CurrentUser;
-		Assert.Equal(new[] { "Connected to PCubed: Yes", "Current User ID: " + user.PCubedID }, GUILayout.Labels);
-
-		GUILayout.Click("Register for Push Notes");
-		Player.Frame(Step);
-		Assert.Equal(new[] { SystemInfo.deviceUniqueIdentifier }, Server.PushRegistrations);
-
-		InvestorManager.Instance.CurrentInvestorTotal = 12.5;
-		Game.SharesSold();
-		string state = null;
-		pcubed.GetService<PublicUserStateService>().FetchStates(new List<long> { user.PCubedID }, (ok, states) => state = states.Single().State);
-		Assert.Equal("{\"resets\":\"1\",\"investors\":\"" + InvestorManager.Instance.CurrentInvestorTotal + "\"}", state);
-	}
-
-	[Fact]
-	public void ASlotRechargesAtTheNextComingOfItsTimeOfDay()
-	{
-		FriendCapsuleManager capsules = FriendCapsuleManager.Instance;
-		DateTime now = DateTime.Now;
-		DateTime lastMinute = now.Date.AddHours(now.Hour).AddMinutes(now.Minute);
-		DateTime later = lastMinute.AddHours(2);
-		capsules.Setup(new List<object>
+		User me = Server.AddUser("fb-me");
+		for (int i = 1; i <= 6; ++i)
 		{
-			new Dictionary<string, object> { { "Index", 0L }, { "Hours", (long)now.Hour }, { "Minutes", (long)now.Minute } },
-			new Dictionary<string, object> { { "Index", 1L }, { "Hours", (long)later.Hour }, { "Minutes", (long)later.Minute } },
-			new Dictionary<string, object> { { "Index", 5L }, { "Hours", 1L } },
-		});
-
-		for (int slot = 0; slot < 3; ++slot)
-		{
-			capsules.RegenerateRechargeTime(slot);
+			Friend(me, "fb-" + i, i);
 		}
+		ConnectNow();
 
-		Assert.Equal(new[] { lastMinute.AddDays(1), later }, new[] { Recharge(0), Recharge(1) });
-		Assert.Equal(new TimeSpan(15, 0, 0), Recharge(2).TimeOfDay);
+		Assert.Equal("FFFFF", TankSlots());
+		Assert.DoesNotContain(Tanks.Addbuttons, button => button.activeSelf);
 	}
 
 	[Fact]
-	public void CapsulesAreSavedAndLoadedWithTheProfile()
+	public void ADoomsdayPublishesTheStateAndSavesTheCapsules()
 	{
+		RelaunchWith("{\"LifeTimeEarnings\":3e13,\"CurrentCashTotal\":100}");
+		GUILayout.Click("Login to PCubed");
+		Player.Frame(Step);
+		User user = Users.CurrentUser;
 		FriendCapsuleManager.Instance.RegenerateRechargeTime(1);
-		FriendCapsuleManager.Instance.RegenerateRechargeTime(4);
-		DateTime[] saved = Enumerable.Range(0, 5).Select(Recharge).ToArray();
+		DateTime[] capsules = Enumerable.Range(0, FriendCapsuleManager.MaxNumFriends).Select(Recharge).ToArray();
 
-		Game.SaveData(false);
-		Rebuild();
+		Click(Hud("Investors"));
+		DoomsdayScreenController doomsday = PopupManager.Instance.Get("Investors").GetComponent<DoomsdayScreenController>();
+		Click(ButtonOf(doomsday, "RedButton"));
+		Click(ButtonOf(doomsday, "RedButton"));
+		string state = null;
+		TIRPCubedManager.Instance.PCubedManager.GetService<PublicUserStateService>().FetchStates(new List<long> { user.PCubedID }, (ok, states) => state = states.Single().State);
+		Assert.Equal("{\"resets\":\"1\",\"investors\":\"" + InvestorManager.Instance.CurrentInvestorTotal + "\"}", state);
 
-		Assert.Equal(saved, Enumerable.Range(0, 5).Select(Recharge));
+		Relaunch();
+		Assert.Equal(capsules, Enumerable.Range(0, FriendCapsuleManager.MaxNumFriends).Select(Recharge));
+	}
+
+	[Fact]
+	public void ACapsuleRechargesAtTheNextComingOfItsTimeOfDay()
+	{
+		TimeSpan[] times = { new TimeSpan(9, 0, 0), new TimeSpan(12, 30, 0), new TimeSpan(15, 0, 0), new TimeSpan(18, 15, 0), new TimeSpan(21, 45, 0) };
+		DateTime now = DateTime.Now;
+		for (int slot = 0; slot < times.Length; ++slot)
+		{
+			FriendCapsuleManager.Instance.RegenerateRechargeTime(slot);
+			Assert.Equal(times[slot], Recharge(slot).TimeOfDay);
+			Assert.InRange(Recharge(slot) - now, TimeSpan.FromTicks(1), TimeSpan.FromDays(1));
+		}
 	}
 }

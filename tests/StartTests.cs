@@ -1,34 +1,32 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Text.Json;
 using Xunit;
 
 public class StartTests : SceneTest
 {
 	[Fact]
-	public void TheSceneRunsAndItsTotalsSurviveASaveAndLoad()
+	public void TheFirstRoomPaysItsIncomeEveryFrameAndTheInvestorListHoldsTheData()
 	{
+		LevelupObjectController room = LevelUpObjectManager.Instance.Controllers.Single(controller => controller.name == "Room00");
+		double cash = Game.CurrentCashTotal;
 		Run(3f);
-		DCListController investors = InvestorManager.Instance.listController;
-		Assert.Equal(new[] { "Investor01", "Investor02", "Investor03", "Investor04" }, investors.ListItems.Select(item => item.ObjectId));
-		Assert.Equal(new[] { "Investor01", "Investor02", "Investor03" }, investors.Items.Select(item => item.ObjectId));
+		// The scene's 10 a second and the 10% perk of the room's resident oddball.
+		Assert.Equal("11.00", room.IncomeText.text);
+		Assert.Equal(cash + room.IncomePerSecond * 3, Game.CurrentCashTotal, 3);
 
-		Game.AddCash(1500, false);
-		Game.AddGold(7);
-		Game.SaveData(false);
-		Rebuild();
-
-		Assert.Equal(1500, Game.CurrentCashTotal);
-		Assert.Equal(1500, Game.LifeTimeEarnings);
-		Assert.Equal(7, Game.CurrentGoldTotal);
+		using JsonDocument data = JsonDocument.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "GameData.json")));
+		string[] rows = data.RootElement.GetProperty("Investors").EnumerateArray().Select(row => row.GetProperty("ObjectId").GetString()).ToArray();
+		Assert.Equal(rows, InvestorManager.Instance.listController.ListItems.Select(item => item.ObjectId));
 	}
 
 	[Fact]
 	public void AnEmptyProfileStartsANewGame()
 	{
-		File.WriteAllText(ProfilePath, "");
-		Rebuild();
-
+		RelaunchWith("");
 		Assert.Equal(SettingsManager.Instance.StartingInvestorBonus, InvestorManager.Instance.Bonus);
-		Assert.Equal(0, Game.CurrentCashTotal);
+		Assert.Equal(0, InvestorManager.Instance.CurrentInvestorTotal);
+		Assert.Equal(0, Game.LifeTimeResets);
 	}
 }

@@ -18,11 +18,11 @@ namespace Achievements
 			}
 		}
 
-		public int CreaturesSquashed { get; private set; }
+		private int m_creaturesSquashed;
 
 		public void OnCreatureSquashed()
 		{
-			++CreaturesSquashed;
+			++m_creaturesSquashed;
 		}
 	}
 }

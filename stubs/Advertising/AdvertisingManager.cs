@@ -28,8 +28,6 @@ public class AdvertisingManager : SingletonInstance<AdvertisingManager>
 		get { return m_videoCached; }
 	}
 
-	public int VideosShown { get; private set; }
-
 	/// <summary>
 	/// A video is cached when the device is online and the network has inventory.
 	/// </summary>
@@ -57,7 +55,6 @@ public class AdvertisingManager : SingletonInstance<AdvertisingManager>
 		}
 
 		m_videoCached = false;
-		VideosShown++;
 		StartCoroutine(PlayVideo(onComplete));
 	}
 

@@ -9,11 +9,6 @@ namespace Facebook.Unity
 			UserId = userId;
 		}
 
-		/// <summary>
-		/// The token of the last successful login; null until one.
-		/// </summary>
-		public static AccessToken CurrentAccessToken { get; internal set; }
-
 		public string TokenString { get; }
 
 		public string UserId { get; }

@@ -27,11 +27,11 @@ namespace Facebook.Unity
 		/// </summary>
 		public static List<IAppRequestResult> AppRequests = new List<IAppRequestResult>();
 
-		public static bool IsInitialized { get; private set; }
-
+		/// <summary>
+		/// Nothing to ready: the sign-in service is in memory.
+		/// </summary>
 		public static void Init()
 		{
-			IsInitialized = true;
 		}
 
 		public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
@@ -44,7 +44,6 @@ namespace Facebook.Unity
 			else
 			{
 				AccessToken token = new AccessToken(FacebookSignIn.Issue(DeviceAccountId), DeviceAccountId);
-				AccessToken.CurrentAccessToken = token;
 				result = new LoginResult(token, permissions);
 			}
 

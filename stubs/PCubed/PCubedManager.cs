@@ -2,6 +2,7 @@
 // (the PCubed server and client library are not on this machine).
 using MelriLor.Core;
 using MelriLor.Core.Services;
+using MelriLor.PCubed.AppIntegration;
 using MelriLor.PCubed.Services;
 
 namespace MelriLor.PCubed
@@ -11,13 +12,14 @@ namespace MelriLor.PCubed
 		private readonly ServiceManager m_services = new ServiceManager();
 
 		/// <summary>
-		/// Creates a fresh server, connection and services and makes them CoreObjectManager's.
+		/// Creates a fresh server, connection and services and makes them CoreObjectManager's. The
+		/// handler gives the texts of the dialog shown when the server asks for an upgrade.
 		/// </summary>
-		public PCubedManager()
+		public PCubedManager(ForceUpgradeHandler forceUpgradeHandler)
 		{
 			Server = new PCubedServer();
 			ServerConnection connection = new ServerConnection();
-			UserService users = new UserService(Server, connection);
+			UserService users = new UserService(Server, connection, forceUpgradeHandler);
 			m_services.Add(users);
 			m_services.Add(new PublicUserStateService(Server, connection, users));
 			m_services.Add(new PushNotificationService(Server, users));

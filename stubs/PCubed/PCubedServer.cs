@@ -1,11 +1,17 @@
 // Stand-in for the PCubed game server: users, their linked accounts, friendships, public states
 // and push registrations, in memory (the real server is not on this machine).
+using System;
 using System.Collections.Generic;
 
 namespace MelriLor.PCubed
 {
 	public class PCubedServer
 	{
+		/// <summary>
+		/// A user's friends list holds at most this many.
+		/// </summary>
+		private const int MaxFriendsReturned = 5;
+
 		private readonly List<User> m_users = new List<User>();
 		private readonly Dictionary<long, List<User>> m_friends = new Dictionary<long, List<User>>();
 		private readonly Dictionary<long, string> m_states = new Dictionary<long, string>();
@@ -14,6 +20,12 @@ namespace MelriLor.PCubed
 		/// The device tokens registered for push notifications, in order.
 		/// </summary>
 		public List<string> PushRegistrations { get; } = new List<string>();
+
+		/// <summary>
+		/// Host setting: logins from an older app version (or one that is not a version) are
+		/// refused with a forced upgrade; null lets every version in.
+		/// </summary>
+		public Version MinimumAppVersion { get; set; }
 
 		/// <summary>
 		/// A new user (ids count from 1), linked to that Facebook id when one is given.
@@ -56,7 +68,17 @@ namespace MelriLor.PCubed
 
 		internal List<User> GetFriends(User user)
 		{
-			return new List<User>(m_friends[user.PCubedID]);
+			List<User> friends = m_friends[user.PCubedID];
+			return friends.GetRange(0, Math.Min(friends.Count, MaxFriendsReturned));
+		}
+
+		/// <summary>
+		/// The version is read up to a '+' or '-' suffix, e.g. "1.2.0+build5" as 1.2.0.
+		/// </summary>
+		internal bool RequiresUpgrade(string appVersion)
+		{
+			Version version;
+			return MinimumAppVersion != null && (!Version.TryParse(appVersion.Split('+', '-')[0], out version) || version < MinimumAppVersion);
 		}
 
 		/// <summary>

@@ -5,9 +5,9 @@ namespace UnityEngine
 {
 	/// <summary>
 	/// One state plays at a time. Its time advances with the frames while the component is active
-	/// and enabled; a clip with a length stops (and rewinds) once that length has passed, one of
-	/// length 0 plays until stopped. Nothing is animated: the host calls what the clips' events
-	/// would.
+	/// and enabled, and the clip's events are sent to the GameObject as the time passes them; a
+	/// clip with a length stops (and rewinds) once that length has passed, one of length 0 plays
+	/// until stopped. Nothing else is animated.
 	/// </summary>
 	public class Animation : Behaviour, ITickable
 	{
@@ -17,6 +17,13 @@ namespace UnityEngine
 		private List<AnimationState> m_states = new List<AnimationState>();
 
 		private AnimationState m_playing;
+		private bool m_wasActive;
+
+		/// <summary>
+		/// Plays the default clip each time the component becomes active. Off unless the scene
+		/// turns it on (Unity's inspector has it on by default).
+		/// </summary>
+		public bool playAutomatically;
 
 		/// <summary>
 		/// The default clip, played by Play().
@@ -130,15 +137,28 @@ namespace UnityEngine
 
 		void ITickable.Tick(float deltaTime)
 		{
-			if (m_playing == null || !isActiveAndEnabled)
+			bool active = isActiveAndEnabled;
+			if (active && !m_wasActive && playAutomatically)
+			{
+				Play();
+			}
+			m_wasActive = active;
+			if (m_playing == null || !active)
 			{
 				return;
 			}
-			m_playing.time += deltaTime;
-			float length = m_playing.clip != null ? m_playing.clip.length : 0f;
-			if (length > 0f && m_playing.time >= length)
+			AnimationState state = m_playing;
+			float from = state.time;
+			float length = state.clip != null ? state.clip.length : 0f;
+			state.time += deltaTime;
+			bool ended = length > 0f && state.time >= length;
+			if (state.clip != null)
 			{
-				m_playing.time = 0f;
+				state.clip.SendEvents(gameObject, from, ended ? length : state.time, from == 0f);
+			}
+			if (ended && m_playing == state)
+			{
+				state.time = 0f;
 				m_playing = null;
 			}
 		}

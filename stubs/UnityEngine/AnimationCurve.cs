@@ -13,22 +13,13 @@ namespace UnityEngine
 		[SerializeField]
 		private Keyframe[] m_keys;
 
+		/// <summary>
+		/// The keys are kept sorted by time.
+		/// </summary>
 		public AnimationCurve(params Keyframe[] keys)
 		{
-			this.keys = keys;
-		}
-
-		/// <summary>
-		/// Sorted by time.
-		/// </summary>
-		public Keyframe[] keys
-		{
-			get { return (Keyframe[])m_keys.Clone(); }
-			set
-			{
-				m_keys = (Keyframe[])value.Clone();
-				Array.Sort(m_keys, (a, b) => a.time.CompareTo(b.time));
-			}
+			m_keys = (Keyframe[])keys.Clone();
+			Array.Sort(m_keys, (a, b) => a.time.CompareTo(b.time));
 		}
 
 		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)

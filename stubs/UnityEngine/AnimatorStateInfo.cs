@@ -2,7 +2,7 @@
 namespace UnityEngine
 {
 	/// <summary>
-	/// No state machine runs here, so the state carries nothing the game reads.
+	/// The game's state behaviours read nothing of it.
 	/// </summary>
 	public struct AnimatorStateInfo
 	{

@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine's Application (Unity is not on this machine).
+using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
@@ -26,6 +27,16 @@ namespace UnityEngine
 			get { return Folder("data"); }
 		}
 
+		/// <summary>
+		/// Host reader: the URLs opened, in order (no browser here).
+		/// </summary>
+		public static List<string> OpenedURLs { get; } = new List<string>();
+
+		public static void OpenURL(string url)
+		{
+			OpenedURLs.Add(url);
+		}
+
 		private static string Folder(string name)
 		{
 			string path = Path.Combine(Path.GetTempPath(), "game-stand-in", name);
@@ -36,6 +47,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			OpenedURLs.Clear();
 		}
 	}
 }

@@ -4,7 +4,6 @@ namespace UnityEngine
 	[System.Flags]
 	public enum DrivenTransformProperties
 	{
-		None = 0,
 		Scale = 0x7000
 	}
 }

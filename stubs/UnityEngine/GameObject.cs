@@ -15,17 +15,6 @@ namespace UnityEngine
 		{
 		}
 
-		/// <summary>
-		/// A RectTransform in the list makes <see cref="transform"/> a RectTransform.
-		/// </summary>
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			for (int i = 0; i < components.Length; i++)
-			{
-				AddComponent(components[i]);
-			}
-		}
-
 		internal GameObject(string name, Type transformType, bool activeSelf, Transform parent)
 		{
 			this.name = name;

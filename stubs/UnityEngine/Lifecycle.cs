@@ -83,14 +83,10 @@ namespace UnityEngine
 				object[] attributes = type.GetCustomAttributes(typeof(RequireComponent), true);
 				for (int i = 0; i < attributes.Length; i++)
 				{
-					RequireComponent attribute = (RequireComponent)attributes[i];
-					Type[] types = { attribute.m_Type0, attribute.m_Type1, attribute.m_Type2 };
-					for (int j = 0; j < types.Length; j++)
+					Type requiredType = ((RequireComponent)attributes[i]).m_Type0;
+					if (!requiredType.IsAbstract && !list.Contains(requiredType))
 					{
-						if (types[j] != null && !types[j].IsAbstract && !list.Contains(types[j]))
-						{
-							list.Add(types[j]);
-						}
+						list.Add(requiredType);
 					}
 				}
 				required = list.ToArray();

@@ -1,5 +1,5 @@
 // Part of the stand-in for the Unity engine (Unity is not on this machine): the messages the
-// player sends a MonoBehaviour, found by name once per type.
+// player sends a MonoBehaviour, found by name once per type, and SendMessage.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -66,6 +66,30 @@ namespace UnityEngine
 				}
 			}
 			return null;
+		}
+
+		/// <summary>
+		/// Calls the method of that name, without parameters and whatever its access, on every
+		/// MonoBehaviour of the object, as Unity's SendMessage does; an error when none has it.
+		/// </summary>
+		internal static void SendMessage(GameObject target, string methodName)
+		{
+			bool received = false;
+			Component[] components = target.m_components.ToArray();
+			for (int i = 0; i < components.Length; i++)
+			{
+				MonoBehaviour behaviour = components[i] as MonoBehaviour;
+				MethodInfo method = behaviour != null && !behaviour.m_destroyed ? Find(behaviour.GetType(), methodName) : null;
+				if (method != null)
+				{
+					received = true;
+					method.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, null, null);
+				}
+			}
+			if (!received)
+			{
+				Debug.LogError("SendMessage " + methodName + " has no receiver on " + target.name + "!");
+			}
 		}
 
 		internal bool Has(Kind kind)

@@ -54,11 +54,6 @@ namespace UnityEngine
 			return !(a == b);
 		}
 
-		public static implicit operator bool(Object obj)
-		{
-			return !IsNull(obj);
-		}
-
 		public override bool Equals(object other)
 		{
 			return ReferenceEquals(this, other) || (other == null && m_destroyed);
@@ -76,11 +71,6 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original) where T : Object
 		{
 			return (T)Cloner.Clone(original);
-		}
-
-		public static Object Instantiate(Object original)
-		{
-			return Cloner.Clone(original);
 		}
 
 		/// <summary>

@@ -2,8 +2,8 @@
 namespace UnityEngine
 {
 	/// <summary>
-	/// No state machine runs here: the host calls OnStateEnter / OnStateExit where a state would
-	/// start or end.
+	/// Sits on an animator state (AnimatorState.behaviours); the Animator calls it when the state is
+	/// entered and left.
 	/// </summary>
 	public abstract class StateMachineBehaviour : ScriptableObject
 	{

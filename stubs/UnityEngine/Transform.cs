@@ -30,11 +30,6 @@ namespace UnityEngine
 			set { SetParent(value, true); }
 		}
 
-		public void SetParent(Transform parent)
-		{
-			SetParent(parent, true);
-		}
-
 		/// <summary>
 		/// With worldPositionStays the world position is kept; otherwise the local position is.
 		/// </summary>

@@ -7,9 +7,9 @@ namespace MelriLor.Core
 		public const string UnknownParamString = "Unknown";
 
 		/// <summary>
-		/// Starts as the entry assembly's informational version, else its assembly version.
+		/// The entry assembly's informational version, else its assembly version.
 		/// </summary>
-		public static string AppVersion { get; set; } = ReadAppVersion();
+		public static readonly string AppVersion = ReadAppVersion();
 
 		private static string ReadAppVersion()
 		{

@@ -3,7 +3,9 @@
 using System;
 using System.Collections.Generic;
 using Facebook.Unity;
+using MelriLor.Core;
 using MelriLor.Core.Services;
+using MelriLor.PCubed.AppIntegration;
 
 namespace MelriLor.PCubed.Services
 {
@@ -11,11 +13,13 @@ namespace MelriLor.PCubed.Services
 	{
 		private readonly PCubedServer m_server;
 		private readonly ServerConnection m_connection;
+		private readonly ForceUpgradeHandler m_forceUpgradeHandler;
 
-		internal UserService(PCubedServer server, ServerConnection connection)
+		internal UserService(PCubedServer server, ServerConnection connection, ForceUpgradeHandler forceUpgradeHandler)
 		{
 			m_server = server;
 			m_connection = connection;
+			m_forceUpgradeHandler = forceUpgradeHandler;
 			CurrentUserFriends = new List<User>();
 		}
 
@@ -34,10 +38,20 @@ namespace MelriLor.PCubed.Services
 		public IList<User> CurrentUserFriends { get; private set; }
 
 		/// <summary>
+		/// The forced-upgrade dialog shown for the last login the server refused; null until then.
+		/// </summary>
+		public ForceUpgradeDialog UpgradeDialog { get; private set; }
+
+		/// <summary>
 		/// Logs in the user of that device, created on its first login.
 		/// </summary>
 		public void LoginWithDevice(string deviceId, Action<bool> onComplete)
 		{
+			if (RefuseOutdated(onComplete))
+			{
+				return;
+			}
+
 			User user = m_server.FindUser("device", deviceId);
 			if (user == null)
 			{
@@ -53,12 +67,17 @@ namespace MelriLor.PCubed.Services
 		}
 
 		/// <summary>
-		/// Links the Facebook account of the token to the current user (with nobody logged in: logs
-		/// in the user of that account, created if none holds it). Fails for a token Facebook did
-		/// not issue.
+		/// Logs in the user who holds the Facebook account of the token; when none does, links the
+		/// account to the current user (with nobody logged in: to a new user). Fails for a token
+		/// Facebook did not issue.
 		/// </summary>
 		public void LoginWithFacebook(string accessToken, Action<bool> onComplete)
 		{
+			if (RefuseOutdated(onComplete))
+			{
+				return;
+			}
+
 			string facebookId = FacebookSignIn.Verify(accessToken);
 			if (facebookId == null)
 			{
@@ -69,7 +88,7 @@ namespace MelriLor.PCubed.Services
 				return;
 			}
 
-			User user = CurrentUser ?? m_server.FindUser("facebook", facebookId) ?? m_server.AddUser();
+			User user = m_server.FindUser("facebook", facebookId) ?? CurrentUser ?? m_server.AddUser();
 			m_server.Link(user, "facebook", facebookId);
 
 			LogIn(user);
@@ -77,6 +96,25 @@ namespace MelriLor.PCubed.Services
 			{
 				onComplete(true);
 			}
+		}
+
+		/// <summary>
+		/// The server refuses this app's version: the client shows the forced-upgrade dialog and the
+		/// login fails.
+		/// </summary>
+		private bool RefuseOutdated(Action<bool> onComplete)
+		{
+			if (!m_server.RequiresUpgrade(Parameters.AppVersion))
+			{
+				return false;
+			}
+
+			UpgradeDialog = new ForceUpgradeDialog(m_forceUpgradeHandler);
+			if (onComplete != null)
+			{
+				onComplete(false);
+			}
+			return true;
 		}
 
 		private void LogIn(User user)

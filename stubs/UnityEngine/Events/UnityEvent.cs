@@ -5,12 +5,15 @@ using System.Collections.Generic;
 namespace UnityEngine.Events
 {
 	/// <summary>
-	/// Only listeners added at run time (Instantiate does not copy them, as in Unity).
+	/// Listeners added at run time, which Instantiate does not copy, and those the inspector saves
+	/// (AddPersistentListener), which it copies, as in Unity.
 	/// </summary>
 	[Serializable]
 	public class UnityEvent
 	{
 		private readonly List<UnityAction> m_listeners = new List<UnityAction>();
+		[SerializeField]
+		private List<PersistentCall> m_persistentCalls = new List<PersistentCall>();
 
 		public void AddListener(UnityAction call)
 		{
@@ -18,10 +21,26 @@ namespace UnityEngine.Events
 		}
 
 		/// <summary>
-		/// Calls the listeners present when it starts, in the order they were added.
+		/// Host side, what the inspector saves: a public method of a scene object or prefab.
+		/// </summary>
+		public void AddPersistentListener(UnityAction call)
+		{
+			PersistentCall persistent = new PersistentCall();
+			persistent.m_target = (Object)call.Target;
+			persistent.m_methodName = call.Method.Name;
+			m_persistentCalls.Add(persistent);
+		}
+
+		/// <summary>
+		/// Calls the saved listeners, then those added at run time, as present when it starts.
 		/// </summary>
 		public void Invoke()
 		{
+			PersistentCall[] calls = m_persistentCalls.ToArray();
+			for (int i = 0; i < calls.Length; i++)
+			{
+				calls[i].Invoke();
+			}
 			UnityAction[] listeners = m_listeners.ToArray();
 			for (int i = 0; i < listeners.Length; i++)
 			{

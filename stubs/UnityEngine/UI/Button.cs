@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's UI Button (Unity is not on this machine).
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
@@ -12,6 +13,17 @@ namespace UnityEngine.UI
 		{
 			get { return m_onClick; }
 			set { m_onClick = value; }
+		}
+
+		/// <summary>
+		/// A click invokes onClick when the button is active, enabled and interactable.
+		/// </summary>
+		public virtual void OnPointerClick(PointerEventData eventData)
+		{
+			if (isActiveAndEnabled && IsInteractable())
+			{
+				m_onClick.Invoke();
+			}
 		}
 	}
 }
