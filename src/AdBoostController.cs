@@ -31,6 +31,11 @@ public class AdBoostController : MonoBehaviour {
 		TutorialManager.Instance.OnTutorialEnded += OnTutorialEnded;
 	}
 	
+	void OnDestroy() {
+		AdBoostVideoCacher.OnVideoReadyEvent -= OnVideoReady;
+		AdBoostVideoCacher.OnVideoAttemptsMaxxedEvent -= OnVideoCachingFailed;
+	}
+	
 	void OnTutorialEnded(Tutorial tutorial) {
 		if(tutorial.Type == Tutorial.TutorialType.EnableNotifications) {
 			OnCloseClicked();
@@ -124,6 +129,8 @@ public class AdBoostController : MonoBehaviour {
 			WatchAdButton.interactable = videoAvailable && hasConnection;
 			if (videoAvailable && hasConnection)
 			{
+				NoVideoText.SetText(string.Empty);
+				LoadingBar.SetActive(false);
 				(WatchAdButton as DCButton).CallToActionEnabled = (AdBoostManager.Instance.CurrentMultiplier == 1);
 			}
 			else

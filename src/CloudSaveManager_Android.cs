@@ -43,6 +43,7 @@ public class CloudSaveManager_Android : CloudSaveManager
     bool Loaded { get; set; }
 
     bool Enabled { get; set; }
+    bool LoadStarted { get; set; }
     TimeSpan? ProfileTimestamp { get; set; }
     List<SaveTask> SaveTasks { get; set; }
 
@@ -199,7 +200,16 @@ public class CloudSaveManager_Android : CloudSaveManager
 
     IEnumerator LoadThenSave(string profile, Stats stats, string description)
     {
-        yield return Load();
+        // Only the first save before sign-in loads; later ones wait for that load.
+        if (LoadStarted)
+        {
+            yield return new WaitUntil(() => Enabled && Loaded);
+        }
+        else
+        {
+            LoadStarted = true;
+            yield return Load();
+        }
         // Load only returns after authentication, which sets Enabled, so this check normally
         // passes.
         if (Enabled)
@@ -229,7 +239,7 @@ public class CloudSaveManager_Android : CloudSaveManager
     }
 
     /// <summary>
-    /// If both copies lack stats, or neither ranks above the other, no copy is chosen here.
+    /// If both copies lack stats, or neither ranks above the other, the original copy is kept.
     /// Otherwise ResolvedProfile keeps the winner so its JSON can be reported once the file is
     /// open.
     /// </summary>
@@ -242,7 +252,7 @@ public class CloudSaveManager_Android : CloudSaveManager
 
         if (originalProfile.Stats == null && unmergedProfile.Stats == null)
         {
-            return;
+            resolver.ChooseMetadata(original);
         }
         else if ((originalProfile.Stats == null && unmergedProfile.Stats != null) ||     // Treat null as less than non-null
             originalProfile.Stats < unmergedProfile.Stats)
@@ -254,6 +264,10 @@ public class CloudSaveManager_Android : CloudSaveManager
             originalProfile.Stats > unmergedProfile.Stats)
         {
             ResolvedProfile = originalProfile;
+            resolver.ChooseMetadata(original);
+        }
+        else
+        {
             resolver.ChooseMetadata(original);
         }
     }
@@ -470,14 +484,13 @@ public class CloudSaveManager_Android : CloudSaveManager
                         if (status == SavedGameRequestStatus.Success)
                         {
                             UpdateProfileMetadata(game);
+                            // Caches what was just written, so the next task compares against it.
+                            CurrentProfile.SetData(binaryData);
                         }
 
                         dataWritten = true;
                     });
                 yield return new WaitUntil(() => dataWritten);
-
-                // Caches what was just sent, so the next task compares against it.
-                CurrentProfile.SetData(binaryData);
             }
             else if (CurrentProfile.Stats != null && task.Stats < CurrentProfile.Stats)
             {
@@ -499,10 +512,13 @@ public class CloudSaveManager_Android : CloudSaveManager
 
     byte[] GetScreenshot()
     {
-        int width = 450, height = 800;
+        // The screen's full width at a 450 by 800 aspect.
+        int width = Screen.width, height = Screen.width * 800 / 450;
         Texture2D screenShot = new Texture2D(width, height);
-        screenShot.ReadPixels(new Rect(0, 0, Screen.width, Screen.width / width * height), 0, 0, false);
-        return screenShot.EncodeToPNG();
+        screenShot.ReadPixels(new Rect(0, 0, width, height), 0, 0, false);
+        byte[] png = screenShot.EncodeToPNG();
+        Destroy(screenShot);
+        return png;
     }
 
     string GetFilename()

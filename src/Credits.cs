@@ -52,6 +52,13 @@ public class Credits : MonoBehaviour {
 		// Load daata
 		m_data.Load ();
 
+		// Clear the old rows, so the DOM is built again
+		for (int i = m_scroll.content.childCount - 1; i >= 0; i--) {
+			Transform row = m_scroll.content.GetChild(i);
+			row.SetParent(null, false);
+			Destroy(row.gameObject);
+		}
+
 		// Create initial DOM
         CreateCredits();
 

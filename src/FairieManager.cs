@@ -232,15 +232,12 @@ public class FairieManager : MonoBehaviour
 		        m_sectorFairieCounters.Add(sector, 0);
 		    }
 
-		    // Caps presents per sector; the counter is released again in RemovePresent.
+		    // Caps presents per sector; CreatePresent takes the counter for each present it makes,
+		    // and RemovePresent releases it.
 		    if (m_sectorFairieCounters[sector] >= m_maxSpawnPerArea)
 		    {
 		        continue;
 		    }
-
-		    // The counter is taken before the template check below, so if no template exists the
-		    // slot stays counted with no present to release it.
-		    m_sectorFairieCounters[sector]++;
 
             ClickerConstants.Prize prize = ClickerConstants.Prize.None;
 		    bool spawnIvi = ShouldCreateIVI();
@@ -311,8 +308,6 @@ public class FairieManager : MonoBehaviour
         {
             return;
         }
-
-        m_sectorFairieCounters[sector]++;
 
         if (PresentTemplates != null && PresentTemplates.Length > 0 )
 	    {
@@ -396,6 +391,7 @@ public class FairieManager : MonoBehaviour
             
 			m_fairiePresents.Add(fairie);
 		    m_objectsForPrizes.Add(presentLocation);
+		    m_sectorFairieCounters[presentLocation.GetComponent<Room>().Sector]++;
         }
     }
 
@@ -557,7 +553,7 @@ public class FairieManager : MonoBehaviour
 			}
 			m_fairiePresents.Remove(present);
 		    // Requires ObjectForPrize and its Room and Sector to be non-null, and the sector to
-		    // have been counted by Setup or CreatePresentForNUF.
+		    // have been counted by CreatePresent.
 		    m_sectorFairieCounters[present.ObjectForPrize.GetComponent<Room>().Sector]--;
 		}
 	}

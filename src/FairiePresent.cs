@@ -87,8 +87,7 @@ public class FairiePresent : MonoBehaviour
 		Room room = ObjectForPrize.GetComponent<Room>();
 
         rect.SetParent(GetLocator(room), false);
-		// m_startAnchor is never assigned from InitialAnchor in this class, so the first position
-		// is its default of 0.
+		m_startAnchor = InitialAnchor;
 		rect.anchorMin = rect.anchorMin.SetX(m_startAnchor);
 		rect.anchorMax = rect.anchorMax.SetX(m_startAnchor);
 		rect.pivot = new Vector2(0.5f, 0.5f);

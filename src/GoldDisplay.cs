@@ -8,6 +8,10 @@ public class GoldDisplay : MonoBehaviour {
 		ClickerGameController.GoldChangedEvent += OnGoldChanged;
 	}
 
+	private void OnDestroy() {
+		ClickerGameController.GoldChangedEvent -= OnGoldChanged;
+	}
+
 	private void OnEnable() {
 		// Shows the current total at once instead of waiting for the next change event.
 		OnGoldChanged(ClickerGameController.Instance.CurrentGoldTotal);

@@ -26,12 +26,12 @@ public class InverseScaleTransform : MonoBehaviour {
 		if(Canvas != null) {
 			CanvasScaler scaler = Canvas.gameObject.GetComponent<CanvasScaler>();
 			if(scaler != null) {
-				// Blends width (match 0) and height (match 1). For example, match 0, reference
-				// width 1080 and screen width 2160 give a scale of 0.5.
+				// Blends width (match 0) and height (match 1) in log space, as the scaler does. For
+				// example, match 0, reference width 1080 and screen width 2160 give a scale of 0.5.
 				float weight = 1.0f - scaler.matchWidthOrHeight;
-				float logWidth = weight * scaler.referenceResolution.x + scaler.matchWidthOrHeight * scaler.referenceResolution.y;
-				float logHeight = weight * Screen.width + scaler.matchWidthOrHeight * Screen.height;
-				float logUnitsPerPixel = (logWidth / logHeight);
+				float logWidth = Mathf.Log(scaler.referenceResolution.x / Screen.width, 2);
+				float logHeight = Mathf.Log(scaler.referenceResolution.y / Screen.height, 2);
+				float logUnitsPerPixel = Mathf.Pow(2, weight * logWidth + scaler.matchWidthOrHeight * logHeight);
 
 				Vector3 newScale = new Vector3(logUnitsPerPixel, logUnitsPerPixel, logUnitsPerPixel);
 				transform.localScale = newScale;

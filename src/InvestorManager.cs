@@ -293,6 +293,8 @@ public sealed class InvestorManager : MonoBehaviour
 		CurrentInvestorTotal = 0;
 		InvestorsGainedOnRestart = 0;
 		LifeTimeInvestorsEarned = 0;
+		LifeTimeEarningsAtLastReset = 0;
+		LifeTimeInvestorsAtLastReset = 0;
 		Bonus = SettingsManager.Instance.StartingInvestorBonus;
 
 		if (listController != null)
@@ -340,8 +342,8 @@ public sealed class InvestorManager : MonoBehaviour
 
 	public void OnSellShares()
 	{
-		// Gains of 5 or fewer, including exactly 5, take the warning path.
-		if (InvestorsGainedOnRestart <= 5)
+		// Gains below 5 take the warning path.
+		if (InvestorsGainedOnRestart < 5)
 		{
 			string title = LocalizationManager.Instance.GetLocalizedText("Dialog_5_Share_Min_Title", "Gain Shares");
 			string description = LocalizationManager.Instance.GetLocalizedText("Dialog_5_Share_Min_Description", "You should wait until you gain atleast 5 shares before resetting.  \nReset Anyways?");

@@ -46,6 +46,10 @@ public class ItemScrollAnimation : MonoBehaviour {
 			Vector3 localPosition = transform.localPosition;
 			localPosition.x = OriginalPosition.Value;
 			transform.localPosition = localPosition;
+			// A slide cut short still gives back the input it blocked.
+			if(ElapsedTime >= 0) {
+				ClickerGameController.Instance._clickerUIController.UnblockInput();
+			}
 			ElapsedTime = -1;
 			PreviousIndex = 0;
 			CurrentIndex = 0;

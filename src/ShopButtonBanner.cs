@@ -40,7 +40,7 @@ public class ShopButtonBanner : MonoBehaviour
 
 		// The banner should be active exactly when m_DisabledOff is inactive, so a match means
 		// they are out of sync.
-		if (toggle.m_DisabledOff.activeInHierarchy == OfferBanner.activeInHierarchy)
+		if (toggle.m_DisabledOff.activeInHierarchy == OfferBanner.activeSelf)
 		{
 			Refresh(null);
 		}

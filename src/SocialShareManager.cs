@@ -101,6 +101,7 @@ public class SocialShareManager : Singleton<SocialShareManager>
 			}
 
 			// The new texture swaps its dimensions to hold the rotated pixels.
+			Destroy(tex);
 			tex = new Texture2D(height, width, TextureFormat.RGB24, false);
 			tex.SetPixels32(destPixels);
 		}

@@ -29,8 +29,15 @@ public class SocialSharePanel : MonoBehaviour
 	private void Awake()
 	{
 		// Text is rebuilt whenever localization reloads so the preview follows language changes.
-		// The handler is never removed.
 		LocalizationManager.Instance.onLocalizationLoaded += this.RefreshText;
+	}
+
+	private void OnDestroy()
+	{
+		if (LocalizationManager.Instance != null)
+		{
+			LocalizationManager.Instance.onLocalizationLoaded -= this.RefreshText;
+		}
 	}
 
 	private void RefreshText()

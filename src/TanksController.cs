@@ -25,6 +25,11 @@ public class TanksController : MonoBehaviour {
         SetupAddButtons(0);
     }
 
+    void OnDestroy() {
+        social.OnFBLoggedIn -= OnFacebookLoggedIn;
+        social.OnFriendDataLoaded -= OnFriendsDataLoaded;
+    }
+
 	// Update is called once per frame
 	void Update () {
         

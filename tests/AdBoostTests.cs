@@ -111,6 +111,8 @@ public class AdBoostTests : SceneTest
 		Click(ButtonOf(Boost, "Close"));
 		Click(Hud("AdBoost"));
 		Assert.True(Boost.WatchAdButton.interactable);
+		Assert.False(Boost.LoadingBar.activeSelf);
+		Assert.Equal(string.Empty, Boost.NoVideoText.text);
 	}
 
 	[Fact]

@@ -155,6 +155,11 @@ public class HudTests : SceneTest
 		Screen.height = 3840;
 		Player.Frame(Step);
 		Assert.Equal(new Vector3(0.5f, 0.5f, 0.5f), Find<InverseScaleTransform>().transform.localScale);
+
+		// Twice the reference width at the reference height: the scaler's log blend gives 1/sqrt(2).
+		Screen.height = 1920;
+		Player.Frame(Step);
+		Assert.Equal(0.70711f, Find<InverseScaleTransform>().transform.localScale.x, 5);
 	}
 
 	[Fact]

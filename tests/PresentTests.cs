@@ -73,7 +73,7 @@ public class PresentTests : SceneTest
 		Assert.False(present.Visuals.activeSelf);
 		Run(present.TimeToSpawn + Step);
 		Assert.True(present.Visuals.activeSelf);
-		Assert.True(((RectTransform)present.transform).anchorMin.x > 0f);
+		Assert.True(((RectTransform)present.transform).anchorMin.x > present.InitialAnchor);
 
 		double cash = Game.CurrentCashTotal;
 		double income = LevelUpObjectManager.Instance.TotalValuePerSecondForAllGames();

@@ -59,6 +59,16 @@ namespace UnityEngine
 			return a < b ? a : b;
 		}
 
+		public static float Log(float f, float p)
+		{
+			return (float)Math.Log(f, p);
+		}
+
+		public static float Pow(float f, float p)
+		{
+			return (float)Math.Pow(f, p);
+		}
+
 		/// <summary>
 		/// t is clamped to 0..1.
 		/// </summary>
