@@ -126,15 +126,15 @@ public class OddballManager : MonoBehaviour
   /// </summary>
   public void UpdateUserState()
   {
-    Dictionary<string,string> _userState1 = new Dictionary<string, string>();
-    _userState1.Add("resets", ClickerGameController.Instance.LifeTimeResets.ToString());
-    _userState1.Add("investors", InvestorManager.Instance.CurrentInvestorTotal.ToString());
+    Dictionary<string,string> userState = new Dictionary<string, string>();
+    userState.Add("resets", ClickerGameController.Instance.LifeTimeResets.ToString());
+    userState.Add("investors", InvestorManager.Instance.CurrentInvestorTotal.ToString());
 
 
-    TIRPCubedManager.Instance.PCubedManager.GetService<MelriLor.PCubed.Services.PublicUserStateService>().SetCurrentUserState(Json.Serialize(_userState1), (bool obj) =>{
-     if(obj)
+    TIRPCubedManager.Instance.PCubedManager.GetService<MelriLor.PCubed.Services.PublicUserStateService>().SetCurrentUserState(Json.Serialize(userState), (bool saved) =>{
+     if(saved)
       {
-        Log.Debug("Saved current user state: " + Json.Serialize(_userState1)); 
+        Log.Debug("Saved current user state: " + Json.Serialize(userState)); 
       }
      
     });

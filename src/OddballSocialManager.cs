@@ -54,18 +54,18 @@ public class OddballSocialManager : MonoBehaviour {
     friendsData = new Dictionary<string, FacebookFriend>();
 
    
-    var _userLoggin = pcubed.GetService<MelriLor.PCubed.Services.UserService>() != null 
+    var _hasFacebookLogin = pcubed.GetService<MelriLor.PCubed.Services.UserService>() != null 
         && pcubed.GetService<MelriLor.PCubed.Services.UserService>().CurrentUser != null 
         && pcubed.GetService<MelriLor.PCubed.Services.UserService>().CurrentUser.HasAuthService("facebook");
 
-    if(_userLoggin)
+    if(_hasFacebookLogin)
      {
       //has fb login
       Log.Debug("FB: we have logged in with a user that has facebook auth");
       OnFBLoggedIn();
 
-      List<MelriLor.PCubed.User> _currrentFriends = (List<MelriLor.PCubed.User>)pcubed.GetService<MelriLor.PCubed.Services.UserService>().CurrentUserFriends;
-      OnPCubedFriendUpdated(_currrentFriends);
+      List<MelriLor.PCubed.User> _currentFriends = (List<MelriLor.PCubed.User>)pcubed.GetService<MelriLor.PCubed.Services.UserService>().CurrentUserFriends;
+      OnPCubedFriendUpdated(_currentFriends);
      }
     pcubed.GetService<MelriLor.PCubed.Services.UserService>().FriendsUpdated += OnPCubedFriendUpdated;
     pcubed.GetService<MelriLor.PCubed.Services.UserService>().LoginChanged += OnPCubedLogin;
@@ -104,9 +104,9 @@ public class OddballSocialManager : MonoBehaviour {
 		{
 			FacebookLoggedIn = true;
       
-      TIRPCubedManager.Instance.LoginToPCubedWithFacebook((bool obj) =>{
+      TIRPCubedManager.Instance.LoginToPCubedWithFacebook((bool loggedIn) =>{
       
-      if(obj)
+      if(loggedIn)
       {
 
         if (OnFBLoggedIn != null)
@@ -132,17 +132,17 @@ public class OddballSocialManager : MonoBehaviour {
   {
 
     //convert to userids
-    List<long> _fullUserlist = new List<long>();
+    List<long> _friendIds = new List<long>();
     Log.Debug("FB: number of pcubed friends: " + pcubedFriends.Count.ToString());
     foreach(MelriLor.PCubed.User user in pcubedFriends)
     {
 
-      _fullUserlist.Add(user.PCubedID);
+      _friendIds.Add(user.PCubedID);
       Log.Debug("FB:friends: " + user.PCubedID.ToString());
     }
 
     pcubed.GetService<MelriLor.PCubed.Services.PublicUserStateService>()
-    .FetchStates(_fullUserlist, (bool success, List<MelriLor.PCubed.Services.PublicUserState> userstates) => 
+    .FetchStates(_friendIds, (bool success, List<MelriLor.PCubed.Services.PublicUserState> userstates) => 
     {
 
       if(success)
@@ -187,7 +187,7 @@ public class OddballSocialManager : MonoBehaviour {
   /// <summary>
   /// Limits the dialog to NumOfFriendsInvite recipients. The result is only logged.
   /// </summary>
-  public void ReuqestInvitableFriends()
+  public void RequestInvitableFriends()
   {
     FB.AppRequest(
             message: "Dialog_FB_INVITE_Message",
@@ -221,7 +221,7 @@ public class OddballSocialManager : MonoBehaviour {
       MelriLor.PCubed.User _targetUser =
                _currentUserList.Find(m => m.PCubedID == _userId);
 
-      MelriLor.PCubed.UserAuthService _userAS = _targetUser.AllAuthServices.Find(m => m.Type == "facebook");
+      MelriLor.PCubed.UserAuthService _facebookAuth = _targetUser.AllAuthServices.Find(m => m.Type == "facebook");
       Log.Debug("FB:user state: " + _userstate.UserID);
       if (_userId == pcubed.GetService<MelriLor.PCubed.Services.UserService>().CurrentUser.PCubedID)
       { 
@@ -230,10 +230,10 @@ public class OddballSocialManager : MonoBehaviour {
       }
 
       //check facebook Auth
-      if(_userAS != null)
+      if(_facebookAuth != null)
       {
 
-        string _facebookId = _userAS.ID;
+        string _facebookId = _facebookAuth.ID;
         Log.Debug("FB: Parsing friend: " + _facebookId);
 
         ParsePublicUserState(_userstate.State, _facebookId);
@@ -259,12 +259,12 @@ public class OddballSocialManager : MonoBehaviour {
     if (dict == null || dict.Count == 0)
       return false;
 
-    double investors = 0f;
+    double investors = 0;
     int resets = 0;
 
     // The second parse is skipped if the first fails, so resets stays 0. The friend is stored
     // anyway, and the return value only reports whether both values parsed.
-    bool succ = double.TryParse((string)dict["investors"], out investors)
+    bool parsed = double.TryParse((string)dict["investors"], out investors)
               && int.TryParse((string)dict["resets"], out resets);
 
     FacebookFriend friend = new FacebookFriend();
@@ -273,7 +273,7 @@ public class OddballSocialManager : MonoBehaviour {
     friendsData[id] = friend;
     Log.Debug("FB: Friend id: " + id + " investors: " + investors + " resets: " + resets);
 
-    return succ;
+    return parsed;
 
   }
   

@@ -49,12 +49,12 @@ public class ShopButtonBanner : MonoBehaviour
 	private void Refresh(SaleInformation sale)
 	{
 		var sales = Singleton<StoreManager>.Instance.ActiveSales;
-		bool enabled = sales.Count > 0 && !toggle.m_DisabledOff.activeInHierarchy;
+		bool showBanner = sales.Count > 0 && !toggle.m_DisabledOff.activeInHierarchy;
 
-		OfferBanner.SetActive(enabled);
+		OfferBanner.SetActive(showBanner);
 
 		// Only run the animation if we're not open (and not CTA'ed) and we have sales to show.
-		bool animate = enabled && !toggle.isOn && !toggle.CallToActionEnabled;
+		bool animate = showBanner && !toggle.isOn && !toggle.CallToActionEnabled;
 		Animation anim = OfferBanner.GetComponent<Animation>();
 		if (animate)
 		{

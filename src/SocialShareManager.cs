@@ -70,12 +70,12 @@ public class SocialShareManager : Singleton<SocialShareManager>
 
 		// Corners 0 and 2 are bottom-left and top-right; Min and Abs give a positive rect whatever
 		// their order on screen.
-		Vector2 topLeft = RectTransformUtility.WorldToScreenPoint(Canvas.worldCamera, edgeCoords[0]);
-		Vector2 bottomRight = RectTransformUtility.WorldToScreenPoint(Canvas.worldCamera, edgeCoords[2]);
+		Vector2 bottomLeft = RectTransformUtility.WorldToScreenPoint(Canvas.worldCamera, edgeCoords[0]);
+		Vector2 topRight = RectTransformUtility.WorldToScreenPoint(Canvas.worldCamera, edgeCoords[2]);
 
-		Vector3 size = bottomRight - topLeft;
+		Vector3 size = topRight - bottomLeft;
 
-		Rect screenRect = new Rect(Mathf.Min(topLeft.x, bottomRight.x), Mathf.Min(topLeft.y, bottomRight.y), Mathf .Abs(size.x), Mathf .Abs(size.y));
+		Rect screenRect = new Rect(Mathf.Min(bottomLeft.x, topRight.x), Mathf.Min(bottomLeft.y, topRight.y), Mathf .Abs(size.x), Mathf .Abs(size.y));
 		// Truncated to whole pixels, so a zone of 300.7 by 500.2 reads 300 by 500.
 		int width = (int)screenRect.width;
 		int height = (int)screenRect.height;
@@ -150,8 +150,8 @@ public class SocialShareManager : Singleton<SocialShareManager>
 			return;
 		}
 
-		AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject currentActivity = up.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
 		AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent", "android.intent.action.SEND");
 		intentObject.Call<AndroidJavaObject>("putExtra", "android.intent.extra.TEXT", m_twitterShareString);

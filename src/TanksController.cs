@@ -40,7 +40,7 @@ public class TanksController : MonoBehaviour {
     }
 
     public void OnInviteClicked() {
-        social.ReuqestInvitableFriends();
+        social.RequestInvitableFriends();
     }
 
     void OnFacebookLoggedIn() {
@@ -71,7 +71,7 @@ public class TanksController : MonoBehaviour {
                 {
                     // A pivot of Vector2.zero places the sprite's origin at its bottom-left
                     // corner.
-                    Sprite sprite = Sprite.Create(tex as Texture2D, new Rect(0, 0, tex.width, tex.height), Vector2.zero);
+                    Sprite sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), Vector2.zero);
                     NamePlates[plateIndex].GetComponentInChildren<Image>(true).sprite = sprite;
                 });
             }
