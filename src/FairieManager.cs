@@ -188,7 +188,7 @@ public class FairieManager : MonoBehaviour
 		
 		// Rounds up, so any nonzero GamesActive yields at least one present; with the default 0.2,
 		// games 1 to 5 give one slot and game 6 gives two.
-		int prizesToCreate = Mathf.CeilToInt((float)GamesActive * m_spawnValuePerGame);
+		int prizesToCreate = Mathf.CeilToInt(GamesActive * m_spawnValuePerGame);
 
         // Rooms already holding a present are excluded up front; each chosen room is also removed
         // from this list below so one pass never picks it twice.
@@ -434,32 +434,32 @@ public class FairieManager : MonoBehaviour
                 particleText.text = text;
 				// 16 units of padding beyond the text's preferred width.
 				float width = particleText.preferredWidth + 16.0f;
-                var s = particleText.rectTransform.sizeDelta;
-                s.x = width;
-                particleText.rectTransform.sizeDelta = s;
+                var size = particleText.rectTransform.sizeDelta;
+                size.x = width;
+                particleText.rectTransform.sizeDelta = size;
 
 				Vector3[] corners = new Vector3[4];
                 particleText.rectTransform.GetWorldCorners(corners);
-                Vector2 screuh = RectTransformUtility.WorldToScreenPoint(particleText.canvas.worldCamera, corners[0]);
+                Vector2 bottomLeftOnScreen = RectTransformUtility.WorldToScreenPoint(particleText.canvas.worldCamera, corners[0]);
                 // Corner 0 is bottom-left; if it falls off the left edge, the text is shifted
                 // right by that overhang.
-                if (screuh.x < 0)
+                if (bottomLeftOnScreen.x < 0)
                 {
-                    Vector3 topPosInScreenCoords = RectTransformUtility.WorldToScreenPoint(particleText.canvas.worldCamera, particleText.rectTransform.position);
-                    topPosInScreenCoords.x -= screuh.x;
-                    topPosInScreenCoords.z = corners[0].z;
-                    particleText.rectTransform.position = particleText.canvas.worldCamera.ScreenToWorldPoint(topPosInScreenCoords);
+                    Vector3 textPosOnScreen = RectTransformUtility.WorldToScreenPoint(particleText.canvas.worldCamera, particleText.rectTransform.position);
+                    textPosOnScreen.x -= bottomLeftOnScreen.x;
+                    textPosOnScreen.z = corners[0].z;
+                    particleText.rectTransform.position = particleText.canvas.worldCamera.ScreenToWorldPoint(textPosOnScreen);
                 }
             	else
                 {
                 	// Corner 2 is top-right; an overhang past the right edge shifts the text left.
-                	Vector2 screenh = RectTransformUtility.WorldToScreenPoint(particleText.canvas.worldCamera, corners[2]);
-                	if (screenh.x > Screen.width)
+                	Vector2 topRightOnScreen = RectTransformUtility.WorldToScreenPoint(particleText.canvas.worldCamera, corners[2]);
+                	if (topRightOnScreen.x > Screen.width)
                     {
-                    	Vector3 topPosInScreenCoords = RectTransformUtility.WorldToScreenPoint(particleText.canvas.worldCamera, particleText.rectTransform.position);
-                    	topPosInScreenCoords.x += Screen.width - screenh.x;
-                    	topPosInScreenCoords.z = corners[2].z;
-                    	particleText.rectTransform.position = particleText.canvas.worldCamera.ScreenToWorldPoint(topPosInScreenCoords);																
+                    	Vector3 textPosOnScreen = RectTransformUtility.WorldToScreenPoint(particleText.canvas.worldCamera, particleText.rectTransform.position);
+                    	textPosOnScreen.x += Screen.width - topRightOnScreen.x;
+                    	textPosOnScreen.z = corners[2].z;
+                    	particleText.rectTransform.position = particleText.canvas.worldCamera.ScreenToWorldPoint(textPosOnScreen);																
                     }
                	}              
         	}

@@ -5,7 +5,7 @@ using Achievements;
 
 /// <summary>
 /// A creature that is hidden until m_prizeTimer, then walks between random anchors until
-/// m_waitTime, when it dies unless tapped first.
+/// m_despawnTime, when it dies unless tapped first.
 /// </summary>
 public class FairiePresent : MonoBehaviour
 {
@@ -41,7 +41,7 @@ public class FairiePresent : MonoBehaviour
     protected ClickerConstants.Prize m_currentPrize;
     protected float m_prizeReward;
     protected float m_prizeTimer;
-    protected float m_waitTime;
+    protected float m_despawnTime;
 
     protected float m_currentTimer;
     protected bool m_prizeEnabled;
@@ -80,7 +80,7 @@ public class FairiePresent : MonoBehaviour
         m_prizeReward = reward;
         m_prizeTimer = prizeTimer;
         // Stored as an absolute deadline: the visible window starts when the spawn delay ends.
-        m_waitTime = prizeTimer + waitTime;
+        m_despawnTime = prizeTimer + waitTime;
 
 		RectTransform rect = transform as RectTransform;
 		
@@ -143,7 +143,7 @@ public class FairiePresent : MonoBehaviour
 				Animation.Play(WalkAnimation);
 	        }
 
-	        if (m_currentTimer >= m_waitTime)
+	        if (m_currentTimer >= m_despawnTime)
 	        {
 	            Kill();
 	        }

@@ -10,8 +10,8 @@ public class HumanCountAttaboy : MonoBehaviour
         // Only exactly one human uses the singular key; zero and negatives read as plural.
         string key = award == 1 ? "Human_Count_Single" : "Human_Count_Plural";
         // The fallback is the format string itself, so it must keep the {0} slot.
-        string fallback = LocalizationManager.Instance.GetLocalizedText(key, "{0} Humans");
+        string format = LocalizationManager.Instance.GetLocalizedText(key, "{0} Humans");
         Text text = GetComponent<Text>();
-        text.text = string.Format(fallback, award);
+        text.text = string.Format(format, award);
     }
 }

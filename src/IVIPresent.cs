@@ -46,7 +46,7 @@ public class IVIPresent : FairiePresent
 
 			// The wait timeout ends only Idle, so a drone already Leaving, Left or Kill is never
 			// pushed back into Leaving here.
-			if (m_currentTimer >= m_waitTime && m_state == IVIState.Idle)
+			if (m_currentTimer >= m_despawnTime && m_state == IVIState.Idle)
 			{
 				m_state = IVIState.Leaving;
 				return;

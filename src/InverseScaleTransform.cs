@@ -31,9 +31,9 @@ public class InverseScaleTransform : MonoBehaviour {
 				float weight = 1.0f - scaler.matchWidthOrHeight;
 				float logWidth = Mathf.Log(scaler.referenceResolution.x / Screen.width, 2);
 				float logHeight = Mathf.Log(scaler.referenceResolution.y / Screen.height, 2);
-				float logUnitsPerPixel = Mathf.Pow(2, weight * logWidth + scaler.matchWidthOrHeight * logHeight);
+				float unitsPerPixel = Mathf.Pow(2, weight * logWidth + scaler.matchWidthOrHeight * logHeight);
 
-				Vector3 newScale = new Vector3(logUnitsPerPixel, logUnitsPerPixel, logUnitsPerPixel);
+				Vector3 newScale = new Vector3(unitsPerPixel, unitsPerPixel, unitsPerPixel);
 				transform.localScale = newScale;
 			}
 			else {

@@ -7,12 +7,12 @@ public static class SortOrderOverrideCanvasExtensions
 {
     public static int realDepth(this Graphic graphic)
     {
-        var soo = graphic.canvas.GetComponent<SortOrderOverrideCanvas>();
+        var overrideCanvas = graphic.canvas.GetComponent<SortOrderOverrideCanvas>();
 
         // With offset 100, depth 3 gives 103; negative depths skip the offset.
-        if (graphic.depth >= 0 && soo != null)
+        if (graphic.depth >= 0 && overrideCanvas != null)
         {
-            return soo.depth + graphic.depth;
+            return overrideCanvas.depth + graphic.depth;
         }
         else
         {
