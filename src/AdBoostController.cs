@@ -220,8 +220,7 @@ public class AdBoostController : MonoBehaviour {
 	public void OnAnimationComplete() {
 		// With no chosen zone the multiplier is left unchanged, but the UI still refreshes.
 		if (PressureGauge.ChosenZone != null) {
-            int multi = PressureGauge.ChosenZone.Multiplier;
-			AdBoostManager.Instance.SetMultiplier(multi);
+			AdBoostManager.Instance.SetMultiplier(PressureGauge.ChosenZone.Multiplier);
 		}
 		RefreshUI();
 

@@ -25,11 +25,10 @@ public class DCInvestorObjectController : DCListObjectController {
         }
         // Toggles the button only on a change. The getter never reads the stored value.
         set {
-            bool buffer = value;
-            if (buffer != m_isPurchaseable) {
-                ShowPurchaseableImage(buffer);
+            if (value != m_isPurchaseable) {
+                ShowPurchaseableImage(value);
             }
-            m_isPurchaseable = buffer;
+            m_isPurchaseable = value;
         }
     }
 
@@ -165,8 +164,7 @@ public class DCInvestorObjectController : DCListObjectController {
 		Dictionary<string, object> subData = new Dictionary<string, object> ();
 		subData.Add ("IsPurchased", IsPurchased);
 
-		object purchasedIndex = m_upgradeIndex;
-		subData.Add ("UpgradeIndex", purchasedIndex);
+		subData.Add ("UpgradeIndex", m_upgradeIndex);
 		data.Add (ObjectId, subData);
 	}
 

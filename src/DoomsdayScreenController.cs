@@ -84,7 +84,7 @@ public class DoomsdayScreenController : MonoBehaviour {
 	/// Wraps in both directions: past the last index goes to -1 (nothing queued), and below -1 goes
 	/// to the last index.
 	/// </summary>
-	private int DebugQueudDoomsday {
+	private int DebugQueuedDoomsday {
 		get { return m_debugDoomsday; }
 		set {
 			m_debugDoomsday = value;
@@ -186,12 +186,12 @@ public class DoomsdayScreenController : MonoBehaviour {
 			NonTutorialNodes[i].SetActive(!isTutorial);
 		}
 
-		bool isTutorialModel = tutManager.IsInProgress(Tutorial.TutorialType.CauseDoomsday);
+		bool isCauseDoomsdayTutorial = tutManager.IsInProgress(Tutorial.TutorialType.CauseDoomsday);
 		for(int j = 0; j < TutorialBackgroundNodes.Length; ++j) {
-			TutorialBackgroundNodes[j].SetActive(isTutorialModel);
+			TutorialBackgroundNodes[j].SetActive(isCauseDoomsdayTutorial);
 		}
 		for(int j = 0; j < NonTutorialBackgroundNodes.Length; ++j) {
-			NonTutorialBackgroundNodes[j].SetActive(!isTutorialModel);
+			NonTutorialBackgroundNodes[j].SetActive(!isCauseDoomsdayTutorial);
 		}
 
 		if(isTutorial) {
@@ -229,9 +229,9 @@ public class DoomsdayScreenController : MonoBehaviour {
 		LocalizationManager localization = LocalizationManager.Instance;
 		InvestorManager investorManager = InvestorManager.Instance;
 
-		string labelSeedPercent = localization.GetLocalizedText("Shares_Current_Shares", "Current Mutants: {0}");
-		string seedPercent = ClickerHelpers.PrettyPrintDoubleStripZeroes(investorManager.CurrentInvestorTotal, 0, true);
-		MutationHeader.text = string.Format(labelSeedPercent, seedPercent);
+		string labelCurrentMutants = localization.GetLocalizedText("Shares_Current_Shares", "Current Mutants: {0}");
+		string currentMutants = ClickerHelpers.PrettyPrintDoubleStripZeroes(investorManager.CurrentInvestorTotal, 0, true);
+		MutationHeader.text = string.Format(labelCurrentMutants, currentMutants);
 
 		string labelBonusPercent = localization.GetLocalizedText("Shares_Bonus_Per_Share", "Bonus Per Mutant: <color=white>+{0}%</color>");
 		MutationBonus.text = string.Format(labelBonusPercent, investorManager.Bonus);
@@ -247,8 +247,7 @@ public class DoomsdayScreenController : MonoBehaviour {
 			ApocalypseWarning.text = string.Format(warning, sharesGained, incomeGainPercent);
 		}
 		else {
-			string warning = LocalizationManager.Instance.GetLocalizedText("Dialog_25_Percent_Min_Shares_Description", "I suggest we wait until we have 25% of your current Mutants in Humans. Do it anyway?");
-			ApocalypseWarning.text = warning;
+			ApocalypseWarning.text = LocalizationManager.Instance.GetLocalizedText("Dialog_25_Percent_Min_Shares_Description", "I suggest we wait until we have 25% of your current Mutants in Humans. Do it anyway?");
 		}
 	}
 
@@ -471,10 +470,10 @@ public class DoomsdayScreenController : MonoBehaviour {
 	}
 
 	public string DebugGetDoomsdayName() {
-		if(DebugQueudDoomsday == -1) {
+		if(DebugQueuedDoomsday == -1) {
 			return "No doomsday queued";
 		}
-		return ApocalypseTemplates[DebugQueudDoomsday].Template.name;
+		return ApocalypseTemplates[DebugQueuedDoomsday].Template.name;
 	}
 	#endregion
 }

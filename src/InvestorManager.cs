@@ -227,14 +227,14 @@ public sealed class InvestorManager : MonoBehaviour
 			// Upgrade entries are matched to m_investments by position, so their saved order must
 			// match the order from Setup, and a save holding more entries than m_investments
 			// throws.
-			List<KeyValuePair<string, object>> temp = new List<KeyValuePair<string, object>>(dict.Count);
+			List<KeyValuePair<string, object>> entries = new List<KeyValuePair<string, object>>(dict.Count);
 			foreach (var pair in dict)
 			{
-				temp.Add(pair);
+				entries.Add(pair);
 			}
-			for (int i = 0; i < temp.Count; i++)
+			for (int i = 0; i < entries.Count; i++)
 			{
-				m_investments[i].FromDictionary(temp[i].Value as Dictionary<string, object>);
+				m_investments[i].FromDictionary(entries[i].Value as Dictionary<string, object>);
 				if (m_investments[i].IsPurchased)
 				{
 					// Passing true replays the effect of an earlier purchase without reporting
@@ -314,10 +314,10 @@ public sealed class InvestorManager : MonoBehaviour
 		{
 			// This overload reports the 1-based position in Items, and it reports nothing when the
 			// upgrade is not found there.
-			var invest = listController.Items.IndexOf(upgrade);
-			if (invest >= 0)
+			var itemIndex = listController.Items.IndexOf(upgrade);
+			if (itemIndex >= 0)
 			{
-				ClickerAnalytics.Instance.ReportShareShopPurchase(invest+1);
+				ClickerAnalytics.Instance.ReportShareShopPurchase(itemIndex+1);
 			}
 			if (PurchaseMade != null)
 			{
@@ -357,7 +357,7 @@ public sealed class InvestorManager : MonoBehaviour
 			string sections = LocalizationManager.Instance.GetLocalizedText("Dialog_Sell_Shares_Percent", "Claiming will increase your profits by");
 			sections += " " + (ClickerHelpers.PrettyPrintDouble(InvestorRestartPercent, 0, false) + "%");
 
-			description = string.Format(description, ClickerHelpers.PrettyPrintDouble(InvestorsGainedOnRestart,2).ToString());
+			description = string.Format(description, ClickerHelpers.PrettyPrintDouble(InvestorsGainedOnRestart,2));
 
 			PopupDialog.Instance.ShowYesNoDialog(title, description, sections, SellShares,
 				isImportantMessage: false, confirmSound: ClickerSound.critterKillVox);

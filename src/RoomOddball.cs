@@ -48,14 +48,14 @@ public class RoomOddball : MonoBehaviour
 		}
 	}
 
-	private void OnOddballAdded(Oddball o)
+	private void OnOddballAdded(Oddball addedOddball)
 	{
 		// Handles an oddball that arrives after this room has refreshed. The equality check
 		// ignores oddballs added for other rooms.
 		if (Room != null && Room.Controller.IsPurchased && CharacterObject == null)
 		{
 			Oddball oddball = OddballManager.Instance.GetOddballForRoom(Room);
-			if (oddball != null && oddball == o)
+			if (oddball != null && oddball == addedOddball)
 			{
 				CreateOddball(oddball);
 			}
@@ -70,7 +70,7 @@ public class RoomOddball : MonoBehaviour
 		{
 			OddballManager.Instance.PerksManager.AddPerks(oddball);
 
-			Character c = oddball.Data.Resource;
+			Character character = oddball.Data.Resource;
 
 			// Setup our Character object
 			GameObject prefab = Resources.Load<GameObject>(CharacterBuilder.OddballRigAsset);
@@ -82,19 +82,19 @@ public class RoomOddball : MonoBehaviour
 
 			// Handle building the character rig.
 			CharacterAnimation animation = instance.GetComponent<CharacterAnimation>();
-			if (c.Animation != null)
+			if (character.Animation != null)
 			{
-				animation.DefaultClip = c.Animation;
+				animation.DefaultClip = character.Animation;
 			}
 			animation.Initialise(Room);
 			animation.Play();
 
 			CharacterAudio audio = instance.GetComponent<CharacterAudio>();
-			audio.Character = c;
+			audio.Character = character;
 
 			CharacterBuilder builder = instance.GetComponent<CharacterBuilder>();
-			builder.CullUnusedNodes(c);
-			builder.Build(c, CharacterEvolutionMappings.EvoState.Normal);
+			builder.CullUnusedNodes(character);
+			builder.Build(character, CharacterEvolutionMappings.EvoState.Normal);
 
 			// Setup our sorting since characters at the top of the plot can't be clicked due to the floor sprite being directly above them.
 			foreach (SpriteRenderer renderer in builder.GetComponentsInChildren<SpriteRenderer>())

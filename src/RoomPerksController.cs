@@ -28,19 +28,17 @@ public class RoomPerksController : MonoBehaviour
 
     private void Refresh()
     {
-        UpgradesManager manager = UpgradesManager.Instance;
-
         // Exactly one container shows: perks until every upgrade is bought, then the notice.
-        bool purchased = manager.HasPurchasedAllUpgrades;
+        bool allPurchased = UpgradesManager.Instance.HasPurchasedAllUpgrades;
 
         if(PerksContainer != null)
         {
-            PerksContainer.SetActive(!purchased);
+            PerksContainer.SetActive(!allPurchased);
         }
 
         if(AllPerksPurchaseContainer != null)
         {
-            AllPerksPurchaseContainer.SetActive(purchased);
+            AllPerksPurchaseContainer.SetActive(allPurchased);
         }
     }
 }
