@@ -9,15 +9,15 @@ public class CharacterPool : SingletonInstance<CharacterPool>
 {
     public RoomCharacterDefinition[] Definitions;
 
-    private Dictionary<string, CharacterVisual> SortedDefinitions { get; set; }
+    private Dictionary<string, CharacterVisual> DefinitionsByName { get; set; }
 
     private List<CharacterVisual>[] EnvironmentDefinitions { get; set; }
 
     public void Initialise()
     {
-        if (SortedDefinitions == null)
+        if (DefinitionsByName == null)
         {
-            SortedDefinitions = new Dictionary<string, CharacterVisual>();
+            DefinitionsByName = new Dictionary<string, CharacterVisual>();
         }
 
         if (EnvironmentDefinitions == null)
@@ -31,7 +31,7 @@ public class CharacterPool : SingletonInstance<CharacterPool>
             }
         }
 
-        SortedDefinitions.Clear();
+        DefinitionsByName.Clear();
         for (int e = 0; e < EnvironmentDefinitions.Length; ++e)
         {
             EnvironmentDefinitions[e].Clear();
@@ -39,17 +39,17 @@ public class CharacterPool : SingletonInstance<CharacterPool>
 
         for (int i = 0; i < Definitions.Length; ++i)
         {
-            CharacterVisual vs = new CharacterVisual()
+            CharacterVisual visual = new CharacterVisual()
             {
                 CharacterDefinition = Definitions[i],
             };
             
             string key = Definitions[i].name;
             // Asset names must be unique, because Dictionary.Add throws on a duplicate key.
-            SortedDefinitions.Add(key, vs);
+            DefinitionsByName.Add(key, visual);
 
             int env = Definitions[i].Environment;
-            EnvironmentDefinitions[env].Add(vs);
+            EnvironmentDefinitions[env].Add(visual);
         }
 
         for (int e = 0; e < EnvironmentDefinitions.Length; ++e)
@@ -68,10 +68,10 @@ public class CharacterPool : SingletonInstance<CharacterPool>
         // Environment and room are zero-based and shifted by one, but locator is not. For example,
         // (0, 2, 3) gives "env01_room03_locator03". If no asset has that name, the result is null.
         string key = string.Format("env{0:D2}_room{1:D2}_locator{2:D2}", (environment + 1), (room + 1), locator);
-        CharacterVisual vs = null;
-        SortedDefinitions.TryGetValue(key, out vs);
+        CharacterVisual visual = null;
+        DefinitionsByName.TryGetValue(key, out visual);
 
-        return vs;
+        return visual;
     }
 
     public List<CharacterVisual> GetResource(int environment)

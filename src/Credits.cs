@@ -109,12 +109,12 @@ public class Credits : MonoBehaviour {
                 {
                     GameObject title = GameObject.Instantiate(TitlePrefab);
                     Text text = title.GetComponentInChildren<Text>();
-                    string buffer = entry.Text;
+                    string label = entry.Text;
                     if (Localize) {
-                        buffer = LocalizationManager.Instance.GetLocalizedText(buffer, buffer);
+                        label = LocalizationManager.Instance.GetLocalizedText(label, label);
                     }
 
-                    text.text = buffer;
+                    text.text = label;
 
                     title.transform.SetParent(m_scroll.content.transform,false); 
                 }
@@ -123,11 +123,11 @@ public class Credits : MonoBehaviour {
                 {
                     GameObject cred = GameObject.Instantiate(EntryPrefab);
                     Text text = cred.GetComponentInChildren<Text>();
-                    string buffer = entry.Text;
+                    string label = entry.Text;
                     if (Localize) {
-                        buffer = LocalizationManager.Instance.GetLocalizedText(buffer, buffer);
+                        label = LocalizationManager.Instance.GetLocalizedText(label, label);
                     }
-                    text.text = buffer;
+                    text.text = label;
 
                     cred.transform.SetParent(m_scroll.content.transform,false); 
                 }
@@ -136,13 +136,13 @@ public class Credits : MonoBehaviour {
                 {
                     GameObject cred = GameObject.Instantiate(CopyrightPrefab);
                     Text text = cred.GetComponentInChildren<Text>();
-                    string buffer = entry.Text;
+                    string label = entry.Text;
                     if (Localize) {
-                        buffer = LocalizationManager.Instance.GetLocalizedText(buffer, buffer);
+                        label = LocalizationManager.Instance.GetLocalizedText(label, label);
                     }
 
                     // We don't store \n as it's already a special character in text, so we store it as a string and replace it
-                    text.text = buffer.Replace("\\n","\n");
+                    text.text = label.Replace("\\n","\n");
 
                     cred.transform.SetParent(m_scroll.content.transform,false); 
                 }
@@ -160,9 +160,7 @@ public class Credits : MonoBehaviour {
                 {
                     GameObject cred = GameObject.Instantiate(EntryPrefab);
                     Text text = cred.GetComponentInChildren<Text>();
-                    string buffer = entry.Text;
-
-                    text.text = buffer + MelriLor.Core.Parameters.AppVersion;
+                    text.text = entry.Text + MelriLor.Core.Parameters.AppVersion;
 
                     cred.transform.SetParent(m_scroll.content.transform,false); 
                 }

@@ -28,12 +28,12 @@ public class CreditsData {
 		Entries = new List<CreditsEntry>();
 
         var textAsset = Resources.Load(m_textResource) as TextAsset;
-        TSVFileReader creditsRoller = new TSVFileReader(textAsset.text, true);
+        TSVFileReader reader = new TSVFileReader(textAsset.text, true);
 
-        for (int i = 0; i < creditsRoller.NumRows; ++i) 
+        for (int i = 0; i < reader.NumRows; ++i) 
 		{
             // Rows with an empty type column return null and are skipped.
-            CreditsEntry entry = CreditsEntry.Create(creditsRoller, i);
+            CreditsEntry entry = CreditsEntry.Create(reader, i);
             if (entry != null) 
 			{
                 Entries.Add(entry);
